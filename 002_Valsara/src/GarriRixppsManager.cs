@@ -30,6 +30,8 @@ public sealed class GarriRixppsManager : MonoBehaviour
 
     public static void LoadDatas(Action<GarriRixppsDataContent[]> appdatasAction)
     {
+        Initialize();
+        instance.LoadDatasInternal(appdatasAction);
     }
 
     private void LoadDatasInternal(Action<GarriRixppsDataContent[]> appdatasAction)

@@ -1,4 +1,4 @@
-using SaveManager;
+using static SaveManager;
 using UnityEngine;
 
 /// <summary>

@@ -545,7 +545,7 @@ public class ProgressDataManager
         {
             switch (reward.reward_type)
             {
-                case GameBalanceRewardType.coin:
+                case GameBalanceRewardType.Coin:
                     UpdateUserCoin(reward.reward_value);
                     break;
                 case GameBalanceRewardType.MergeSlot:

@@ -14,7 +14,7 @@ public sealed class ReaChara : Chara
 	{
 		yield return new WaitForSeconds(GO_OUT_TIME_LIMIT);
 		// After 20 seconds the character leaves only if it is still in the default state.
-		if (CurrentState == CharaState.Default)
+		if (CurrentState == State.Ready)
 		{
 			MoveToGoOut();
 		}

@@ -25,6 +25,7 @@ public sealed class SaveManager : SaveStorageAndCloud
 
     public static void DeleteAll()
     {
+        Instance.Delete();
     }
 
     void Awake()

@@ -1,4 +1,3 @@
-using SaveManager;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,10 +21,10 @@ public sealed class SaveManagerTestDownload : MonoBehaviour
     {
         // Clicks are ignored while the save manager reports a server process as started, so a
         // second click during a transfer starts nothing.
-        if (!SaveManager.SaveManager.Instance.IsStartServerProcess)
+        if (!SaveManager.Instance.IsStartServerProcess)
         {
             // ダウンロード
-            SaveManager.SaveManager.Instance.DownLoad(field.text, Success, Fail, Progress);
+            SaveManager.Instance.DownLoad(field.text, Success, Fail, Progress);
         }
     }
 

@@ -1,4 +1,3 @@
-using SaveManager;
 using UnityEngine;
 using UnityEngine.UI;
 

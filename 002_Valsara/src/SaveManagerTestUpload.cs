@@ -1,4 +1,3 @@
-using SaveManager;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,10 +20,10 @@ public sealed class SaveManagerTestUpload : MonoBehaviour
     private void ClickBtn()
     {
         // Same guard as the download screen: no upload starts while a server process is running.
-        if (!SaveManager.SaveManager.Instance.IsStartServerProcess)
+        if (!SaveManager.Instance.IsStartServerProcess)
         {
             // アップロード
-            SaveManager.SaveManager.Instance.Upload(Success, Fail, Progress);
+            SaveManager.Instance.Upload(Success, Fail, Progress);
         }
     }
 

@@ -1,0 +1,8 @@
+/// <summary>
+/// What a level reward row pays.
+/// </summary>
+public enum GameBalanceRewardType
+{
+    Coin,
+    MergeSlot,
+}

@@ -1,0 +1,5 @@
+namespace TutorialMessage
+{
+    // Imported by MergeSlotsController. No tutorial ships (see TutorialManager), so it holds no
+    // messages.
+}

@@ -1,0 +1,23 @@
+// Stand-in for UnityEngine.Analytics.Analytics and AnalyticsResult: nothing is sent; each call is logged
+// as "[Analytics] <event> <args>".
+namespace UnityEngine.Analytics
+{
+    /// <summary>Outcome of an analytics call (always Ok here).</summary>
+    public enum AnalyticsResult
+    {
+        Ok,
+    }
+
+    /// <summary>Analytics session settings.</summary>
+    public static class Analytics
+    {
+        public static AnalyticsResult SetUserId(string userId) => Log("SetUserId", userId);
+
+        /// <summary>Logs one call through Debug.Log.</summary>
+        internal static AnalyticsResult Log(string eventName, params object[] args)
+        {
+            Debug.Log(("[Analytics] " + eventName + " " + string.Join(" ", args)).TrimEnd());
+            return AnalyticsResult.Ok;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.Gizmos: editor-only drawing; the player never draws gizmos, so calls do nothing.
+namespace UnityEngine
+{
+    /// <summary>Editor drawing (never visible in a player).</summary>
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+
+        /// <summary>Editor only: a player does not draw it.</summary>
+        public static void DrawWireCube(Vector3 center, Vector3 size)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.ParticleSystem: nothing is emitted; it records whether it is playing.
+namespace UnityEngine
+{
+    /// <summary>A particle effect.</summary>
+    public sealed class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+
+        public void Play() => isPlaying = true;
+
+        public void Stop() => isPlaying = false;
+
+        public override string StandInDescribe() => isPlaying ? "particles playing" : null;
+    }
+}
