@@ -118,7 +118,6 @@ namespace Valsara.Host
 
         #endregion
 
-#if VALSARA_FULL
         #region Common frame
 
         /// <summary>The frame every scene has: camera, canvas, event system and the AppManager wired to them.</summary>
@@ -154,6 +153,5 @@ namespace Valsara.Host
         }
 
         #endregion
-#endif
     }
 }

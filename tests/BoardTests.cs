@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -301,4 +300,3 @@ namespace Valsara.Tests
         #endregion
     }
 }
-#endif

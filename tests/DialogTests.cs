@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -129,4 +128,3 @@ namespace Valsara.Tests
         }
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -227,7 +226,8 @@ namespace Valsara.Tests
         {
             var asset = Path.Combine(StandInAssets.ResourcesRoot, "GarriRixppName", "LocalizeData.asset");
             var aside = asset + ".aside";
-            StandInLoop.UnloadAll();
+            // A fresh app process: nothing loaded yet (the class keeps a loaded asset in a static).
+            typeof(GarriRixppNameLocalize).GetField("data", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             File.Move(asset, aside);
             try
             {
@@ -243,4 +243,3 @@ namespace Valsara.Tests
         #endregion
     }
 }
-#endif

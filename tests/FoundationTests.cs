@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -64,8 +63,8 @@ namespace Valsara.Tests
             var id = SaveManager.AppData.UserID;
             User.Coin = 1234;
             User.DiscoveredItems.Add(new DiscoveredItemDataModel { Id = 2 });
-            Commands.Quit();
             var away = Stopwatch.StartNew();
+            Commands.Quit();
 
             Start("save");
             Assert.Equal(id, SaveManager.AppData.UserID);
@@ -88,6 +87,7 @@ namespace Valsara.Tests
             Assert.Equal(new[] { 1 }, progress.UserDiscoveredItems.Select(d => d.Id));
             Assert.Equal(new[] { 1 }, progress.GetUnlockShopItems().Select(s => s.Id));
             Assert.Equal(20, progress.UserShopItems.Count);
+            Assert.All(progress.UserShopItems, item => Assert.True(progress.GetRelatedCharaDataModelsByItemId(item.Id).Count >= 2));
         }
 
         [Fact]
@@ -158,7 +158,7 @@ namespace Valsara.Tests
             progress.BuyItem(1, null);
             progress.UserMergeSlots[0].ItemData = null;
             progress.BuyItem(1, null);
-            Assert.Equal(new[] { BuyItemFailType.SlotsIsFull, BuyItemFailType.NotEnoughCoin }, fails);
+            Assert.Equal(new List<BuyItemFailType> { BuyItemFailType.SlotsIsFull, BuyItemFailType.NotEnoughCoin }, fails);
         }
 
         [Fact]
@@ -186,4 +186,3 @@ namespace Valsara.Tests
         #endregion
     }
 }
-#endif

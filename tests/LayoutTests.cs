@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -126,4 +125,3 @@ namespace Valsara.Tests
         }
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -128,4 +127,3 @@ namespace Valsara.Tests
         #endregion
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -211,7 +210,7 @@ namespace Valsara.Tests
         [Fact]
         public void SpeedUpRunsForItsDurationThenCoolsDown()
         {
-            StartFromSave(new[] { 0 });
+            StartFromSave(new[] { 1 }, new[] { 1 });
             var logs = new List<string>();
             Application.LogCallback log = (text, stack, type) => logs.Add(text);
             Application.logMessageReceived += log;
@@ -230,10 +229,18 @@ namespace Valsara.Tests
             Assert.Equal("03:00", Get<UnityEngine.UI.Text>("Canvas/SpeedUp/Time").text);
             Assert.False(Active("Canvas/SpeedUp/Magnification"));
 
-            // A click during the boost does nothing.
-            Commands.Tick(60f);
+            // Payouts run at Magnification: item 1 pays its 5 coins after 2.5 s of play.
+            Assert.True(TickUntil(() => Spawner.Charas.Any(c => c.CurrentState == Chara.State.Play), 15f));
+            Commands.Tick(2.4f);
+            Assert.Equal(0, Progress.UserNotCollectedCoin);
+            Commands.Tick(0.2f);
+            Assert.Equal(5, Progress.UserNotCollectedCoin);
+
+            // A click during the boost does nothing; the countdown shows mm:ss.
+            float left = User.AdsData.SpeedUpLeftTime;
             Commands.Click("Canvas/SpeedUp/Button");
-            Commands.Tick();
+            Assert.True(User.AdsData.SpeedUpLeftTime < left);
+            Commands.Tick(left - 120f);
             Assert.Equal("02:00", Get<UnityEngine.UI.Text>("Canvas/SpeedUp/Time").text);
 
             Commands.Tick(120.5f);
@@ -335,4 +342,3 @@ namespace Valsara.Tests
         #endregion
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -69,8 +68,8 @@ namespace Valsara.Tests
             Assert.Equal(4321, User.Coin);
             Assert.Equal(code, SaveManager.AppData.DownloadCode);
 
-            StartOn("b");   // kept locally
-            Assert.Equal(4321, User.Coin);
+            HostRunner.Start("game", dataDir: Device("b"));   // kept locally, and the game runs on it
+            Assert.Equal(4321, SaveManager.GameData.ProgressData.UserCoin);
         }
 
         [Fact]
@@ -151,4 +150,3 @@ namespace Valsara.Tests
         #endregion
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using System.Collections.Generic;
 using System.Linq;
 using GameSoundsName;
@@ -161,4 +160,3 @@ namespace Valsara.Tests
         }
     }
 }
-#endif

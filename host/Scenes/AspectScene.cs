@@ -14,14 +14,9 @@ namespace Valsara.Host.Scenes
 
         public override void Build()
         {
-#if VALSARA_FULL
             var common = CreateCommon();
             Activate(common.AppManager, common.Camera, common.Canvas, common.EventSystem);
-#endif
             var ortho = FittedCamera("Ortho Camera", ("orthographic", true), ("orthographicSize", 5f));
-#if !VALSARA_FULL
-            ortho.tag = "MainCamera";
-#endif
             Activate(ortho, FittedCamera("Perspective Camera", ("orthographic", false), ("fieldOfView", 60f)));
         }
 

@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,8 +36,8 @@ namespace Valsara.Host
             var moveArea = SceneKit.Obj("CharaMoveArea");
             var area = SceneKit.Add<CharaMoveArea>(moveArea, ("offsetTop", 1f));
 
-            // UI parts are made under the sleeping canvas (so they wake with it), then put to sleep themselves
-            // so that they wake, as roots of the room, after the board.
+            // UI parts are made under the sleeping canvas; those with an Awake are put to sleep themselves so
+            // that they wake, as roots of the room, after the board.
             var wallet = SceneKit.Obj("Wallet", common.Canvas, -380, 880);
             var walletRect = SceneKit.Add<RectTransform>(wallet, ("sizeDelta", new Vector2(240, 80)));
             wallet.AddComponent<Image>();
@@ -48,8 +47,8 @@ namespace Valsara.Host
             var particle = SceneKit.Add<ParticleSystem>(SceneKit.Obj("SpeedUpParticle", null, 0, 2.5f));
             var speedUpManager = SceneKit.Add<SpeedUpManager>(speedUp,
                 ("SpeedUpBtn", SceneKit.Button(speedUp, "Button", "Speed up")),
-                ("SpeedUpMagnificationTxt", SceneKit.Text(speedUp, "Magnification", "", 0, -60)),
-                ("SpeedUpTimeTxt", SceneKit.Text(speedUp, "Time", "", 0, -60)),
+                ("SpeedUpMagnificationTxt", Below(SceneKit.Text(speedUp, "Magnification"), speedUp)),
+                ("SpeedUpTimeTxt", Below(SceneKit.Text(speedUp, "Time"), speedUp)),
                 ("BgParticle", particle));
 
             var fieldText = Sleeping(SceneKit.Obj("FieldText", common.Canvas));
@@ -111,6 +110,13 @@ namespace Valsara.Host
             };
         }
 
+        /// <summary>Places a text just below its parent (in world units, whatever the canvas scale).</summary>
+        private static Text Below(Text text, GameObject parent)
+        {
+            text.transform.position = parent.transform.position + new Vector3(0, -0.3f, 0);
+            return text;
+        }
+
         private static GameObject Sleeping(GameObject go)
         {
             go.SetActive(false);
@@ -118,4 +124,3 @@ namespace Valsara.Host
         }
     }
 }
-#endif

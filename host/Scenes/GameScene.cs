@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using UnityEngine;
 using Valsara.AspectFit;
 using static Valsara.Host.SceneKit;
@@ -79,4 +78,3 @@ namespace Valsara.Host
         }
     }
 }
-#endif

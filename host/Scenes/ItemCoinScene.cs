@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 namespace Valsara.Host
 {
     /// <summary>
@@ -18,4 +17,3 @@ namespace Valsara.Host
         }
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using UnityEngine;
 using static Valsara.Host.SceneKit;
 
@@ -49,4 +48,3 @@ namespace Valsara.Host
         }
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using UnityEngine;
 using static Valsara.Host.SceneKit;
 
@@ -47,4 +46,3 @@ namespace Valsara.Host.Scenes
         }
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using UnityEngine;
 using static Valsara.Host.SceneKit;
 
@@ -37,4 +36,3 @@ namespace Valsara.Host.Scenes
         }
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using static Valsara.Host.SceneKit;
 
 namespace Valsara.Host
@@ -19,4 +18,3 @@ namespace Valsara.Host
         }
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if VALSARA_FULL
 using UnityEngine;
 
 namespace Valsara.Host
@@ -38,4 +37,3 @@ namespace Valsara.Host
         }
     }
 }
-#endif

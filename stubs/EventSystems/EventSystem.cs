@@ -8,7 +8,7 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
         /// <summary>The enabled event system that dispatches (the last one enabled).</summary>
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; private set; }
 
         /// <summary>Pixels a pointer must move before a drag starts.</summary>
         public int pixelDragThreshold { get; set; } = 10;
