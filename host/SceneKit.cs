@@ -97,13 +97,13 @@ namespace Valsara.Host
         public static Text Text(GameObject parent, string name, string text = "", float x = 0, float y = 0) =>
             Add<Text>(UiObj(name, parent, x, y), ("text", text));
 
-        /// <summary>An InputField with an Image and a child "Text".</summary>
+        /// <summary>An InputField with an Image and a child "Text" that shows its text.</summary>
         public static InputField InputField(GameObject parent, string name, string text = "", float x = 0, float y = 0)
         {
             var go = UiObj(name, parent, x, y);
             go.AddComponent<Image>();
-            Text(go, "Text", text);
             var field = go.AddComponent<InputField>();
+            field.textComponent = Text(go, "Text");
             field.text = text;
             return field;
         }

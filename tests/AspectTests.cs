@@ -46,10 +46,6 @@ namespace Valsara.Tests
             Assert.Equal(5f * (16f / 9f) / 1.6f, new ConvertToOrthographicSize(AspectFitCamera.DEFAULT_ASPECT, 5f).Get(1.6f), 3);
             float fov = new ConvertToFov(AspectFitCamera.DEFAULT_ASPECT, 1000f, 60f).Get(1.6f);
             Assert.Equal(HalfTan(60f) * 16f / 9f, HalfTan(fov) * 1.6f, 4);
-
-            StandInLoop.SetScreen(1000, 1600);
-            Assert.Equal(5f, new ConvertToOrthographicSize(AspectFitCamera.DEFAULT_ASPECT, 5f).Get(1.6f));
-            Assert.Equal(60f, new ConvertToFov(AspectFitCamera.DEFAULT_ASPECT, 1000f, 60f).Get(1.6f));
         }
 
         [Fact]

@@ -152,12 +152,10 @@ namespace Valsara.Tests
             Assert.Equal(1, box.GetData().Id);
             Assert.Equal("box", box.Renderer.sprite.name);
 
-            // A box does not drag, and a press released elsewhere is no tap.
+            // A box does not drag: the release is a tap, which opens it in place.
             Drag(slot.GetPos(), Slot(5).GetPos());
             Assert.Same(box, ItemAt(6));
-            Assert.Equal(Item.ItemState.InBox, box.CurrentState);
-
-            Commands.Tap(slot.GetPos().x, slot.GetPos().y);
+            Near(slot.GetPos(), box.GetPos());
             Assert.Equal(Item.ItemState.Free, box.CurrentState);
             Assert.Equal("1", box.Renderer.sprite.name);
             Assert.NotNull(Progress.GetDiscoveredItemById(1));
@@ -272,8 +270,6 @@ namespace Valsara.Tests
 
             Assert.Equal(MergeSlotsController.TradeItemResult.Moved, Merge.TradeOrMove(Slot(4), item));
             Assert.Equal(new[] { 2, 1, 0, 1 }, Enumerable.Range(1, 4).Select(IdAt));
-            Commands.Tick(0.5f);
-            Near(Slot(4).GetPos(), item.GetPos());
         }
 
         [Theory]

@@ -101,7 +101,6 @@ namespace Valsara.Tests
             Commands.Click(SCREEN + "Review");
             Commands.Click("Canvas/GameReviewDialog/ReviewButton");
             Assert.Contains("レビューの開始 : " + AppManager.Settings.App.StoreURL, logs);
-            Assert.True(SaveManager.GameData.IsReviewed);
             Assert.Equal("100コインを獲得しました！", TextAt("Canvas/GameReviewDialog/Message"));
             Assert.False(StandInLoop.Find("Canvas/GameReviewDialog/ReviewButton").activeSelf);
             Commands.Click("Canvas/GameReviewDialog/LaterButton");
@@ -121,8 +120,8 @@ namespace Valsara.Tests
                 Assert.False(IsOpen("GameReviewDialog"));
             }
 
-            // Any other language (the stand-in enum names only the code's six) falls back to English.
-            GameReviewDialog.CreateAndShow(100, (SystemLanguage)999, null, null);
+            // Any other language falls back to English.
+            GameReviewDialog.CreateAndShow(100, SystemLanguage.Unknown, null, null);
             Assert.Equal("Rate us", TextAt("Canvas/GameReviewDialog/Title"));
             Assert.Equal("Later", TextAt("Canvas/GameReviewDialog/LaterButton/Text"));
         }

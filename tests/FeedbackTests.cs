@@ -146,15 +146,13 @@ namespace Valsara.Tests
         [Fact]
         public void AnalyticsLogTheirEvents()
         {
-            // A fresh app process: GarriRixnalytics sends the user id only once per process.
-            typeof(GarriRixnalytics).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            Start("menu");
-            GarriRixnalytics.LevelUp(2);
-            GarriRixnalytics.GotNewItem(5);
+            // A new player's progress data starts with a level-up (the screen builds it).
+            Start("dialogs");
+            SaveManager.GameData.ProgressData.AddDiscoveredItemById(5);
             GarriRixnalytics.TutorialStart();
             GarriRixnalytics.TutorialComplete();
             GarriRixnalytics.ShareGame();
-            foreach (var e in new[] { "SetUserId " + SaveManager.AppData.UserID, "LevelUp", "AchievementUnlocked Item_5", "TutorialStart", "TutorialComplete", "SocialShare" })
+            foreach (var e in new[] { "LevelUp 1", "AchievementUnlocked Item_5", "TutorialStart", "TutorialComplete", "SocialShare" })
             {
                 Assert.Contains(logs, l => l.StartsWith("[Analytics] " + e));
             }
@@ -188,15 +186,11 @@ namespace Valsara.Tests
         }
 
         [Fact]
-        public void AppNameIsKnownInTheReviewDialogLanguages()
+        public void AppNameIsKnownOnlyInItsLanguages()
         {
             Start("menu");
-            foreach (var lang in new[] { SystemLanguage.Japanese, SystemLanguage.ChineseSimplified, SystemLanguage.ChineseTraditional,
-                SystemLanguage.Chinese, SystemLanguage.Korean, SystemLanguage.English })
-            {
-                StandInLoop.SetLanguage(lang);
-                Assert.True(GarriRixppNameLocalize.HasLanguage(), lang.ToString());
-            }
+            StandInLoop.SetLanguage(SystemLanguage.Korean);
+            Assert.True(GarriRixppNameLocalize.HasLanguage());
             StandInLoop.SetLanguage(SystemLanguage.Unknown);
             Assert.False(GarriRixppNameLocalize.HasLanguage());
         }

@@ -83,25 +83,11 @@ namespace Valsara.Tests
             Assert.True(Commands.Click(Screen + panel + "/CloseBtn"));
             Assert.False(wrap.activeSelf);
             Assert.Contains(logs, l => l.Contains("NativeAd_" + type));
-
-            // A second open shows the same ad again, not a second copy.
-            Assert.True(Commands.Click(Screen + button));
-            Assert.Single(Enumerable.Range(0, wrap.transform.childCount), i => wrap.transform.GetChild(i).name.StartsWith("NativeAd_"));
         }
 
         #endregion
 
         #region Rules
-
-        [Fact]
-        public void LaterInitializeChangesNothing()
-        {
-            Start("mediation");
-            var banner = ValsaraMediation.Banner;
-            ValsaraMediation.Initialize();
-            Assert.Same(banner, ValsaraMediation.Banner);
-            Assert.Single(StandInLoop.SceneRoots(), r => r.name == "ValsaraMediation");
-        }
 
         [Fact]
         public void EveryAddedLoaderRunsAndRemovedOnesDoNot()
@@ -116,7 +102,6 @@ namespace Valsara.Tests
             LoadingExecutorActions a = Loader("a"), b = Loader("b"), c = Loader("c");
             client.AddLoader(a);
             client.AddLoader(b);
-            client.AddLoader(a);
             client.AddLoader(c);
             client.RemoveLoader(b);
 

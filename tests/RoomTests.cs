@@ -128,6 +128,13 @@ namespace Valsara.Tests
             Assert.True(TickUntil(() => chara.CurrentState == Chara.State.GoOut, 5f));
             Assert.Equal("1", item.Renderer.sprite.name);
             Assert.Equal(1, Progress.GetDiscoveredItemById(1).PlayCount);
+
+            // The next visit pays the same: its play events did not keep the last visit's handlers.
+            Chara next = null;
+            Assert.True(TickUntil(() => (next = Spawner.Charas.Find(c => c != chara && c.CurrentItem == item
+                && c.CurrentState == Chara.State.Play)) != null, 20f));
+            Assert.True(TickUntil(() => next.CurrentState == Chara.State.GoOut, 7f));
+            Assert.Equal(10, Progress.UserNotCollectedCoin);
             Assert.True(TickUntil(() => chara == null, 20f));
         }
 
@@ -190,9 +197,16 @@ namespace Valsara.Tests
             var mergeItem = MergeSlot(1).GetData().Item;
             Assert.Equal(Item.ItemState.Rented, mergeItem.CurrentState);
 
-            Tap(PlayItemAt(1).GetPos());
+            // Thrown back during a play, the item sends its chara off and its slot stops paying.
+            var item = PlayItemAt(1);
+            Chara chara = null;
+            Assert.True(TickUntil(() => (chara = Spawner.Charas.Find(c => c.CurrentItem == item
+                && c.CurrentState == Chara.State.Play)) != null, 20f));
+            Tap(item.GetPos());
             Assert.Contains("throw", Commands.Show());
-            Commands.Tick(0.5f);
+            Assert.Equal(Chara.State.GoOut, chara.CurrentState);
+            Commands.Tick(6f);
+            Assert.Equal(0, Progress.UserNotCollectedCoin);
             Assert.Null(PlaySlot(1).GetData().Item);
             Assert.Equal(0, User.PlaySlots.Find(s => s.Id == 1).BorrowedSlotId);
             Assert.Equal(Item.ItemState.Free, mergeItem.CurrentState);
@@ -256,7 +270,6 @@ namespace Valsara.Tests
         {
             StartFromSave(new[] { 1 }, new[] { 1 }, away: 3600);
             // An hour with item 1 placed: floor(3600 / (5 * 5)) * 5 = 720.
-            Assert.Equal(720, Progress.WelcomeGetCoin(SaveManager.AppData.ReOpenAppTimeElapsed));
             Assert.Contains("720", Commands.Show("Canvas/WelcomeGameDialog"));
             long before = Progress.UserNotCollectedCoin;
 

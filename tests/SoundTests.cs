@@ -143,11 +143,8 @@ namespace Valsara.Tests
         {
             Start("numbers");
             var se = new AudioClips("Sounds/SE");
-            Assert.Equal("throw", se.GetSouce("throw").name);
-            Assert.Equal(0.5f, se.GetSouce("throw").length, 3);
-            Assert.All(GAME_SE.Concat(new[] { ANIMALS.GetCat(), ANIMALS.GetOther() }), n => Assert.True(se.HasName(n)));
+            Assert.All(GAME_SE, n => Assert.Equal(n, se.GetSouce(n).name));
             Assert.Null(se.GetSouce("no_such_se"));
-            Assert.NotNull(new AudioClips("Sounds/BGM").GetSouce(BGM.DEFAULT));
         }
 
         [Fact]

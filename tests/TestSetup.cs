@@ -8,14 +8,14 @@ using Xunit;
 namespace Valsara.Tests
 {
     /// <summary>
-    /// Base of scene tests: each test gets a fresh data directory, removed afterwards. All of a run's data
-    /// directories share one parent folder, where the save-cloud stand-in keeps its uploads.
+    /// Base of scene tests: each test gets a fresh data directory inside a fresh parent folder (where the save-cloud
+    /// stand-in keeps its uploads); both are removed afterwards.
     /// </summary>
     public abstract class SceneTest : IDisposable
     {
-        protected static readonly string RunDir = Path.Combine(Path.GetTempPath(), "valsara-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly string RunDir = Path.Combine(Path.GetTempPath(), "valsara-tests-" + Guid.NewGuid().ToString("N"));
 
-        protected readonly string DataDir = Path.Combine(RunDir, Guid.NewGuid().ToString("N"));
+        protected string DataDir => Path.Combine(RunDir, "data");
 
         /// <summary>Builds <paramref name="scene"/> on a clean engine with this test's data directory.</summary>
         protected void Start(string scene, int width = 1080, int height = 1920) =>
@@ -24,7 +24,7 @@ namespace Valsara.Tests
         public virtual void Dispose()
         {
             UnityEngine.StandInLoop.UnloadAll();
-            if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
+            if (Directory.Exists(RunDir)) Directory.Delete(RunDir, true);
         }
     }
 }

@@ -4,18 +4,13 @@ using UnityEngine;
 /// <summary>
 /// Base of the UI dialogs. A factory instantiates the dialog's prefab from Resources/Dialogs (named
 /// after the dialog class) under DefaultParent, the scene's main canvas that AppManager sets.
-/// Closing destroys the dialog, then calls the close callback once.
+/// Closing destroys the dialog, then calls the close callback.
 /// </summary>
 public abstract class Dialog : MonoBehaviour
 {
     private const string RESOURCES_ROOT = "Dialogs/";
 
     public static GameObject DefaultParent;
-
-    /// <summary>
-    /// Set by the first Close, so a second button press in the same frame does nothing.
-    /// </summary>
-    protected bool IsClosed { get; private set; }
 
     #region Methods
 
@@ -26,18 +21,13 @@ public abstract class Dialog : MonoBehaviour
     protected static T Create<T>() where T : Dialog
     {
         var prefab = Resources.Load<T>(RESOURCES_ROOT + typeof(T).Name);
-        var dialog = DefaultParent != null
-            ? Instantiate(prefab, DefaultParent.transform, false)
-            : Instantiate(prefab);
+        var dialog = Instantiate(prefab, DefaultParent.transform, false);
         dialog.name = typeof(T).Name;
         return dialog;
     }
 
     protected void Close(Action onClosed)
     {
-        if (IsClosed) return;
-        IsClosed = true;
-
         Destroy(gameObject);
         onClosed?.Invoke();
     }

@@ -47,8 +47,7 @@ public sealed class GameReviewDialog : Dialog
     #region Factories
 
     /// <summary>
-    /// "Review" records the review in the save data and calls onReview; "Later" calls onClose when
-    /// one was given.
+    /// "Review" calls onReview; "Later" calls onClose when one was given.
     /// </summary>
     public static GameReviewDialog CreateAndShow(long coin, SystemLanguage lang, Action onReview, Action onClose)
     {
@@ -59,11 +58,7 @@ public sealed class GameReviewDialog : Dialog
         dialog.messageText.text = string.Format(texts[1], GameDefine.ConvertToCoinString(coin));
         dialog.reviewLabel.text = texts[2];
         dialog.laterLabel.text = texts[3];
-        dialog.reviewButton.onClick.AddListener(() => dialog.Close(() =>
-        {
-            SaveManager.GameData.IsReviewed = true;
-            onReview?.Invoke();
-        }));
+        dialog.reviewButton.onClick.AddListener(() => dialog.Close(onReview));
         dialog.laterButton.onClick.AddListener(() => dialog.Close(onClose));
         return dialog;
     }

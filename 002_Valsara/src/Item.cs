@@ -27,7 +27,7 @@ public class Item : MonoBehaviour
     [SerializeField]
     public SpriteRenderer Renderer;
     [SerializeField]
-    protected Sprite BoxSprite;
+    private Sprite BoxSprite;
 
     #endregion
 
@@ -45,6 +45,7 @@ public class Item : MonoBehaviour
     protected ItemDataModel Data;
     protected bool IsInBox;
     protected bool IsRented;
+    private bool IsDragged;
     private Tweener Tweener;
     private float DefaultScale = -1f;
 
@@ -52,12 +53,7 @@ public class Item : MonoBehaviour
 
     #region Properties
 
-    public ItemState CurrentState { get; protected set; }
-
-    /// <summary>
-    /// True between the start and the end of a drag.
-    /// </summary>
-    internal bool IsDragged { get; private set; }
+    public ItemState CurrentState { get; private set; }
 
     /// <summary>
     /// True while a move tween runs (into a slot, falling, or into the trash).

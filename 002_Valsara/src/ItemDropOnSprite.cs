@@ -31,7 +31,7 @@ public abstract class ItemDropOnSprite : MonoBehaviour
     #region Fields
 
     protected ItemSlot[] ItemSlots;
-    protected ItemStateResult CurrentItems = new ItemStateResult();
+    protected ItemStateResult CurrentItems;
     private SpriteRenderer DropSprite;
 
     #endregion
@@ -42,12 +42,12 @@ public abstract class ItemDropOnSprite : MonoBehaviour
         DropSprite = GetComponent<SpriteRenderer>();
     }
 
-    protected virtual void OnEnable()
+    private void OnEnable()
     {
         BindEvent();
     }
 
-    protected virtual void OnDisable()
+    private void OnDisable()
     {
         UnBindEvent();
     }

@@ -10,12 +10,12 @@ public class ItemSlot : MonoBehaviour
     #region UnityInspecter Fields
 
     [SerializeField]
-    protected SpriteRenderer Renderer;
+    private SpriteRenderer Renderer;
     /// <summary>
-    /// Optional highlight, shown while the slot is focused.
+    /// The highlight, shown while the slot is focused.
     /// </summary>
     [SerializeField]
-    protected GameObject FocusObject;
+    private GameObject FocusObject;
 
     #endregion
 
@@ -26,7 +26,7 @@ public class ItemSlot : MonoBehaviour
 
     #region Fields
 
-    protected SlotDataModel Data;
+    private SlotDataModel Data;
     private float defaultScale = -1f;
 
     #endregion
@@ -134,13 +134,10 @@ public class ItemSlot : MonoBehaviour
 
     #region View
 
-    public virtual void FocusSlot(bool focus)
+    public void FocusSlot(bool focus)
     {
         IsFocus = focus;
-        if (FocusObject != null)
-        {
-            FocusObject.SetActive(focus);
-        }
+        FocusObject.SetActive(focus);
     }
 
     public Bounds GetBounds()
@@ -155,7 +152,7 @@ public class ItemSlot : MonoBehaviour
 
     /// <summary>
     /// Called by the layout after it has moved the slot. The held item takes the same scale and
-    /// follows the slot, unless it is being dragged.
+    /// follows the slot.
     /// </summary>
     public void ChangeScale(float scale)
     {
@@ -167,10 +164,6 @@ public class ItemSlot : MonoBehaviour
             return;
         }
         item.ChangeScale(scale);
-        if (item.IsDragged)
-        {
-            return;
-        }
         if (item.IsMoving)
         {
             item.MoveTo(GetPos());

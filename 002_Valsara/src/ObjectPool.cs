@@ -18,20 +18,22 @@ public class ObjectPool<T> where T : Component
     }
 
     /// <summary>
-    /// An active instance; pooled ones destroyed meanwhile are skipped.
+    /// An active instance: a pooled one (those destroyed meanwhile are skipped) or a new copy,
+    /// active even when the prefab is a hidden template.
     /// </summary>
     public T Spawn()
     {
-        while (pooled.Count > 0)
+        T obj = null;
+        while (obj == null && pooled.Count > 0)
         {
-            var obj = pooled.Pop();
-            if (obj != null)
-            {
-                obj.gameObject.SetActive(true);
-                return obj;
-            }
+            obj = pooled.Pop();
         }
-        return Object.Instantiate(prefab, parent);
+        if (obj == null)
+        {
+            obj = Object.Instantiate(prefab, parent);
+        }
+        obj.gameObject.SetActive(true);
+        return obj;
     }
 
     public void Despawn(T obj)

@@ -14,7 +14,6 @@ public class PlayItem : Item
     #region Fields
 
     private Chara visitor;
-    private bool isPlaying;
     private bool isLeaving;
 
     #endregion
@@ -37,19 +36,9 @@ public class PlayItem : Item
     /// </summary>
     public void SetCharaAndPlay(Chara chara)
     {
-        if (HasChara)
-        {
-            return;
-        }
-
-        // Handlers left from a visit whose chara vanished on the way are dropped before the
-        // caller subscribes again.
-        ClearHandlers();
-
         visitor = chara;
         chara.MoveToItem(this, () =>
         {
-            isPlaying = true;
             OnStartPlayAnime(this);
             chara.StartPlayItemAnime(this, EndVisit);
         });
@@ -74,8 +63,6 @@ public class PlayItem : Item
         {
             visitor.StopAction();
         }
-        visitor = null;
-        ClearHandlers();
 
         MoveTo(target, () =>
         {
@@ -86,23 +73,12 @@ public class PlayItem : Item
 
     private void EndVisit()
     {
-        if (!isPlaying)
-        {
-            return;
-        }
-
-        isPlaying = false;
         visitor = null;
 
         var handler = OnEndPlayAnime;
-        ClearHandlers();
-        handler(this);
-    }
-
-    private void ClearHandlers()
-    {
         OnStartPlayAnime = _ => { };
         OnEndPlayAnime = _ => { };
+        handler(this);
     }
 
     #endregion

@@ -47,40 +47,28 @@ public class PlaySlot : ItemSlot, ISpeedUpContent
         coinValue = coin;
         elapsed = 0f;
         isAddingCoin = true;
-
-        if (coinParticle != null)
-        {
-            coinParticle.Play();
-        }
+        coinParticle.Play();
     }
 
     public void StopCoinParticle()
     {
         isAddingCoin = false;
-
-        if (coinParticle != null)
-        {
-            coinParticle.Stop();
-        }
+        coinParticle.Stop();
     }
 
     private void Update()
     {
-        if (!isAddingCoin || coinInterval <= 0f)
+        if (!isAddingCoin)
         {
             return;
         }
 
-        elapsed += Time.deltaTime * (speedUpManager != null ? speedUpManager.CurrentSpeed : 1f);
+        elapsed += Time.deltaTime * speedUpManager.CurrentSpeed;
         if (elapsed >= coinInterval)
         {
             elapsed -= coinInterval;
 
-            if (textProvider != null)
-            {
-                textProvider.Show("+" + GameDefine.ConvertToCoinString(coinValue), GetPos() + TEXT_OFFSET);
-            }
-
+            textProvider.Show("+" + GameDefine.ConvertToCoinString(coinValue), GetPos() + TEXT_OFFSET);
             OnCoinAnime(coinValue);
         }
     }

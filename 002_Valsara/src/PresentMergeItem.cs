@@ -7,14 +7,14 @@ using System;
 public class PresentMergeItem : MergeItem
 {
     /// <summary>
-    /// Raised at most once, then its handlers are dropped.
+    /// Raised once at most: the dialog opens only while the box is closed, and closing it opens
+    /// the box.
     /// </summary>
     public event Action<PresentMergeItem, int> OnUpGradeItemOnce = (a, b) => { };
 
     #region Fields
 
     private bool IsDialogOpen;
-    private bool IsUpGraded;
 
     #endregion
 
@@ -39,28 +39,10 @@ public class PresentMergeItem : MergeItem
         }
 
         IsDialogOpen = true;
-        int itemId = Data.Id;
-        PresentDialog.CreateAndShow(itemId, itemId + 1, UpGrade, resultItemId =>
+        PresentDialog.CreateAndShow(Data.Id, Data.Id + 1, nextItemId => OnUpGradeItemOnce(this, nextItemId), _ =>
         {
-            // A dialog that only reports the upgraded id on close still upgrades.
-            if (resultItemId == itemId + 1)
-            {
-                UpGrade(resultItemId);
-            }
             IsDialogOpen = false;
             base.RaiseClick();
         });
-    }
-
-    private void UpGrade(int nextItemId)
-    {
-        if (IsUpGraded)
-        {
-            return;
-        }
-        IsUpGraded = true;
-        var handler = OnUpGradeItemOnce;
-        OnUpGradeItemOnce = (a, b) => { };
-        handler(this, nextItemId);
     }
 }

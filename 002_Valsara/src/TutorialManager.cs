@@ -7,7 +7,7 @@ public static class TutorialManager
     /// <summary>
     /// Number of tutorial steps.
     /// </summary>
-    public const int STEP_COUNT = 0;
+    private const int STEP_COUNT = 0;
 
     public static bool IsCompleteTutrial => SaveManager.GameData.UserData.TutorialStep >= STEP_COUNT;
 }

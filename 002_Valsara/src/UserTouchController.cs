@@ -3,9 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The scene's one pointer reader. A press takes the topmost registered item under the pointer.
-/// Moving past the EventSystem's drag threshold drags a Free merge item; a release on the item
-/// without a drag is a tap. A released drag goes to the item, then to the registered slot under
-/// the pointer, and an item that nobody took goes back to its slot.
+/// Moving past the EventSystem's drag threshold drags a Free merge item; a release without a drag
+/// is a tap. A released drag goes to the item, then to the registered slot under the pointer, and
+/// an item that nobody took goes back to its slot.
 /// </summary>
 public class UserTouchController : MonoBehaviour
 {
@@ -80,7 +80,6 @@ public class UserTouchController : MonoBehaviour
         foreach (Item item in Items)
         {
             if (item.gameObject.activeInHierarchy
-                && item.Renderer != null
                 && IsInside(item.Renderer.bounds, worldPos)
                 && (TouchItem == null || item.transform.position.z <= TouchItem.transform.position.z))
             {
@@ -122,11 +121,7 @@ public class UserTouchController : MonoBehaviour
         }
         if (!wasDragging)
         {
-            // As with a UI click, the release must still be on the item.
-            if (item.Renderer != null && IsInside(item.Renderer.bounds, worldPos))
-            {
-                item.RaiseClick();
-            }
+            item.RaiseClick();
             return;
         }
 
@@ -139,9 +134,9 @@ public class UserTouchController : MonoBehaviour
         }
 
         // Taken items are moving (into a slot or the trash), rented, or out of their slot.
-        if (item != null && !item.IsMoving && item.CurrentState != Item.ItemState.Rented)
+        if (!item.IsMoving && item.CurrentState != Item.ItemState.Rented)
         {
-            ItemSlot home = Slots.Find(s => s != null && s.GetData() != null && s.GetData().Item == item);
+            ItemSlot home = Slots.Find(s => s.GetData().Item == item);
             if (home != null)
             {
                 home.SetItemAndMoveToSlotPos(item);
@@ -153,7 +148,7 @@ public class UserTouchController : MonoBehaviour
     {
         foreach (ItemSlot slot in Slots)
         {
-            if (slot != null && slot.gameObject.activeInHierarchy && IsInside(slot.GetBounds(), worldPos))
+            if (slot.gameObject.activeInHierarchy && IsInside(slot.GetBounds(), worldPos))
             {
                 return slot;
             }

@@ -2,7 +2,7 @@ using UnityEngine;
 using Valsara.AspectFit;
 using static Valsara.Host.SceneKit;
 
-namespace Valsara.Host.Scenes
+namespace Valsara.Host
 {
     /// <summary>
     /// <c>aspect</c>: an orthographic camera (size 5) and a perspective camera (field of view 60), each fitted to the

@@ -7,7 +7,7 @@ namespace Valsara.Host.Scenes
     /// <c>menu</c>: under "Canvas/Menu", buttons wired as a scene would wire them: "FeedbackBtn" to
     /// Feedbacker.Open, "OtherAppsBtn" to the GarriRixppsDialog's OpenDialog, "Game1Btn"/"Game2Btn" to
     /// anotherGame. The dialog is "Canvas/GarriRixppsDialog" with four app buttons "App1".."App4".
-    /// The feedback form is the root "Feedbacker" that AppManager creates.
+    /// The feedback form is the root "Feedbacker(Clone)" that AppManager creates.
     /// </summary>
     public sealed class MenuScene : SceneBuilder
     {

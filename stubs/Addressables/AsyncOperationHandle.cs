@@ -4,33 +4,13 @@ using System.Collections;
 
 namespace UnityEngine.ResourceManagement.AsyncOperations
 {
-    /// <summary>The shared state behind handles.</summary>
-    internal sealed class StandInOperation<TObject>
+    /// <summary>Handle of an asynchronous load; as an IEnumerator it runs until the load is done.</summary>
+    public sealed class AsyncOperationHandle<TObject> : IEnumerator
     {
         internal bool IsDone;
-        internal TObject Result;
-
-        internal void Finish(TObject result)
-        {
-            Result = result;
-            IsDone = true;
-        }
-    }
-
-    /// <summary>Handle of an asynchronous load; as an IEnumerator it runs until the load is done.</summary>
-    public struct AsyncOperationHandle<TObject> : IEnumerator
-    {
-        private readonly StandInOperation<TObject> operation;
-
-        internal AsyncOperationHandle(StandInOperation<TObject> operation)
-        {
-            this.operation = operation;
-        }
-
-        public bool IsDone => operation != null && operation.IsDone;
 
         /// <summary>The loaded asset once done (default when it failed).</summary>
-        public TObject Result => operation != null ? operation.Result : default;
+        public TObject Result { get; internal set; }
 
         object IEnumerator.Current => null;
 

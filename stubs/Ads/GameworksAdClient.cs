@@ -12,8 +12,6 @@ namespace GameworksSDK
     /// </summary>
     public sealed class GameworksAdClient : IGameworksAdTemplate
     {
-        private bool isBannerShown;
-
         public void Init() => Log("Init");
 
         public void SetBannerListener(IGameworksAdBannerListener adBannerListener) { }
@@ -35,17 +33,9 @@ namespace GameworksSDK
             successCallback?.Invoke();
         }
 
-        public void ShowBanner()
-        {
-            isBannerShown = true;
-            Log("ShowBanner");
-        }
+        public void ShowBanner() => Log("ShowBanner");
 
-        public void HideBanner()
-        {
-            if (isBannerShown) Log("HideBanner");
-            isBannerShown = false;
-        }
+        public void HideBanner() => Log("HideBanner");
 
         private static void Log(string message) => Debug.Log("[Gameworks] " + message);
     }

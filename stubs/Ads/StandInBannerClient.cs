@@ -26,10 +26,8 @@ public sealed class StandInBannerClient : MonoBehaviour, IBannerClient
     {
         if (bannerView == null)
         {
-            // An overlay at the bottom of the screen, as an ad network's banner view is.
             bannerView = new GameObject("BannerView", typeof(RectTransform));
             bannerView.transform.SetParent(transform, false);
-            bannerView.transform.localPosition = new Vector3(0, 75 - Screen.height / 2f, 0);
             bannerView.AddComponent<Canvas>();
             bannerView.AddComponent<Image>();
             var label = new GameObject("Text", typeof(RectTransform));

@@ -8,12 +8,10 @@ namespace UnityEngine.Analytics
         Ok,
     }
 
-    /// <summary>Analytics session settings.</summary>
     public static class Analytics
     {
         public static AnalyticsResult SetUserId(string userId) => Log("SetUserId", userId);
 
-        /// <summary>Logs one call through Debug.Log.</summary>
         internal static AnalyticsResult Log(string eventName, params object[] args)
         {
             Debug.Log(("[Analytics] " + eventName + " " + string.Join(" ", args)).TrimEnd());

@@ -2,13 +2,11 @@
 // each logged as "[Analytics] <event> <args>".
 namespace UnityEngine.Analytics
 {
-    /// <summary>Kind of share.</summary>
     public enum ShareType
     {
         Invite,
     }
 
-    /// <summary>Network shared to.</summary>
     public enum SocialNetwork
     {
         None,

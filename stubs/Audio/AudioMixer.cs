@@ -1,7 +1,5 @@
-// Stand-in for UnityEngine.Audio.AudioMixer: nothing is mixed; it records the snapshot it was last
-// told to transition to (the one with the highest weight).
-using System.Linq;
-
+// Stand-in for UnityEngine.Audio.AudioMixer, AudioMixerGroup and AudioMixerSnapshot: nothing is mixed; the
+// mixer records the snapshot it was last told to transition to (the one with the highest weight).
 namespace UnityEngine.Audio
 {
     /// <summary>A mixer asset; snapshots and groups are separate assets that name it.</summary>
@@ -10,13 +8,22 @@ namespace UnityEngine.Audio
         /// <summary>The snapshot of the last transition (highest weight), null before any.</summary>
         public AudioMixerSnapshot StandInSnapshot { get; private set; }
 
-        /// <summary>Blends to the snapshots with the weights; the stand-in keeps the heaviest one.</summary>
         public void TransitionToSnapshots(AudioMixerSnapshot[] snapshots, float[] weights, float timeToReach)
         {
-            int best = Enumerable.Range(0, snapshots.Length).Where(i => snapshots[i] != null)
-                .OrderByDescending(i => i < weights.Length ? weights[i] : 0f).DefaultIfEmpty(-1).First();
-            if (best < 0) return;
-            StandInSnapshot = snapshots[best];
+            for (int i = 0, best = -1; i < snapshots.Length; i++)
+                if (snapshots[i] != null && (best < 0 || weights[i] > weights[best])) StandInSnapshot = snapshots[best = i];
         }
+    }
+
+    /// <summary>A mixer channel (e.g. BGM or SE) an AudioSource plays into.</summary>
+    public class AudioMixerGroup : Object
+    {
+        public AudioMixer audioMixer { get; set; }
+    }
+
+    /// <summary>A state of a mixer that it can transition to.</summary>
+    public class AudioMixerSnapshot : Object
+    {
+        public AudioMixer audioMixer { get; set; }
     }
 }

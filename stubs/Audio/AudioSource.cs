@@ -22,10 +22,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Repeats the clip until Stop.</summary>
         public bool loop { get; set; }
 
-        /// <summary>The mixer group the sound goes to.</summary>
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         /// <summary>True from Play (with a clip) until the clip's length has passed, or Stop.</summary>

@@ -5,26 +5,24 @@ using System.IO;
 
 namespace UnityEngine
 {
-    /// <summary>Application settings and log events.</summary>
     public static class Application
     {
-        /// <summary>Receives every Debug.Log*, error and exception.</summary>
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
         private static string dataPath;
+        private static string companyName = "DefaultCompany";
 
         public static event LogCallback logMessageReceived;
         public static event LogCallback logMessageReceivedThreaded;
 
-        public static string companyName { get; private set; } = "DefaultCompany";
         public static string productName { get; private set; } = "Valsara";
         public static string identifier { get; private set; } = "com.DefaultCompany.Valsara";
         public static string version { get; private set; } = "1.0";
 
-        /// <summary>Language of the device (English unless the host sets another).</summary>
+        /// <summary>English unless the host sets another.</summary>
         public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
 
-        public static int targetFrameRate { get; set; } = -1;
+        public static int targetFrameRate { get; set; }
 
         /// <summary>Folder for saves; default ~/.config/unity3d/&lt;company&gt;/&lt;product&gt;. Created on first use.</summary>
         public static string persistentDataPath

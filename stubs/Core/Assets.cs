@@ -8,11 +8,9 @@ namespace UnityEngine
     /// <summary>A text file under Resources (*.txt, *.json).</summary>
     public class TextAsset : Object
     {
-        public TextAsset(string text) => this.text = text;
+        internal TextAsset(string text) => this.text = text;
 
         public string text { get; }
-
-        public override string ToString() => text;
     }
 
     /// <summary>A sound clip; its name is the file name.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for the engine attributes the code carries: SerializeField, Header, Range,
 // AddComponentMenu, RequireComponent, CreateAssetMenu, RuntimeInitializeOnLoadMethod, and
-// UnityEngine.Serialization.FormerlySerializedAs.
+// UnityEngine.Serialization.FormerlySerializedAs. Only the ones the stand-in reads keep their arguments.
 using System;
 
 namespace UnityEngine
@@ -14,30 +14,25 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
-        public HeaderAttribute(string header) => this.header = header;
+        public HeaderAttribute(string header)
+        {
+        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {
-        public readonly float min;
-        public readonly float max;
-
         public RangeAttribute(float min, float max)
         {
-            this.min = min;
-            this.max = max;
         }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute
     {
-        public AddComponentMenu(string menuName) => componentMenu = menuName;
-
-        public string componentMenu { get; }
+        public AddComponentMenu(string menuName)
+        {
+        }
     }
 
     /// <summary>AddComponent first adds the required component when it is missing.</summary>
@@ -60,13 +55,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute
     {
-        public RuntimeInitializeOnLoadMethodAttribute() : this(RuntimeInitializeLoadType.AfterSceneLoad)
+        public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType)
         {
         }
-
-        public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) => this.loadType = loadType;
-
-        public RuntimeInitializeLoadType loadType { get; }
     }
 }
 
@@ -76,8 +67,8 @@ namespace UnityEngine.Serialization
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class FormerlySerializedAsAttribute : Attribute
     {
-        public FormerlySerializedAsAttribute(string oldName) => this.oldName = oldName;
-
-        public string oldName { get; }
+        public FormerlySerializedAsAttribute(string oldName)
+        {
+        }
     }
 }

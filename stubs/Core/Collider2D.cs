@@ -15,10 +15,9 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Box collider: offset and size in local units.</summary>
+    /// <summary>Box collider of a size in local units, centred on the transform.</summary>
     public sealed class BoxCollider2D : Collider2D
     {
-        public Vector2 offset { get; set; }
         public Vector2 size { get; set; } = Vector2.one;
 
         public override Bounds bounds
@@ -26,8 +25,7 @@ namespace UnityEngine
             get
             {
                 Vector3 scale = transform.lossyScale;
-                var s = new Vector3(Mathf.Abs(size.x * scale.x), Mathf.Abs(size.y * scale.y), 0f);
-                return new Bounds(transform.position + Vector3.Scale(offset, scale), s);
+                return new Bounds(transform.position, new Vector3(Mathf.Abs(size.x * scale.x), Mathf.Abs(size.y * scale.y), 0f));
             }
         }
     }

@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine.Component and UnityEngine.Behaviour: the GameObject link, component look-ups,
 // the enabled flag, and StandInDescribe (what a renderer would show, for the host's `show`).
-using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -35,17 +33,22 @@ namespace UnityEngine
 
         public T GetComponent<T>() => Owner.GetComponent<T>();
 
-        public Component GetComponent(Type type) => Owner.GetComponent(type);
-
         public T[] GetComponents<T>() => Owner.GetComponents<T>();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) =>
-            Owner.GetComponentInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>(bool includeInactive) =>
+            Owner.GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            Owner.GetComponentsInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => Owner.GetComponentsInChildren<T>();
 
-        public T GetComponentInParent<T>() => Owner.GetComponentInParent<T>();
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                T c = t.gameObject.GetComponent<T>();
+                if (c != null) return c;
+            }
+            return default;
+        }
 
         #endregion
     }
@@ -57,7 +60,6 @@ namespace UnityEngine
     {
         private bool isEnabled = true;
 
-        /// <summary>Enabled behaviours get Start, Update, OnEnable.</summary>
         public bool enabled
         {
             get => isEnabled;

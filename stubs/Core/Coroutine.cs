@@ -60,7 +60,6 @@ namespace UnityEngine
             {
                 case WaitForSeconds _: return Time.PreciseTime >= resumeTime - 1e-6;
                 case AsyncOperation op: return op.isDone;
-                case Coroutine co: return co.Done;
                 default: return true;
             }
         }

@@ -2,7 +2,6 @@
 // RuntimeInitializeLoadType, TextureFormat, FilterMode.
 namespace UnityEngine
 {
-    /// <summary>Device languages the code tells apart.</summary>
     public enum SystemLanguage
     {
         Chinese,
@@ -23,10 +22,8 @@ namespace UnityEngine
         Exception,
     }
 
-    /// <summary>When a [RuntimeInitializeOnLoadMethod] runs.</summary>
     public enum RuntimeInitializeLoadType
     {
-        AfterSceneLoad,
         BeforeSceneLoad,
     }
 
@@ -39,7 +36,5 @@ namespace UnityEngine
     public enum FilterMode
     {
         Point,
-        Bilinear,
-        Trilinear,
     }
 }

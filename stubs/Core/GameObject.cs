@@ -12,7 +12,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> Components = new List<Component>();
-        private bool isActiveSelf = true;
+        private bool isActiveSelf;
 
         /// <summary>Part of a loaded prefab asset: outside the scene, never active in the hierarchy.</summary>
         internal bool IsAsset;
@@ -21,12 +21,7 @@ namespace UnityEngine
 
         #region Constructors
 
-        public GameObject(string name)
-        {
-            this.name = name;
-            Attach(new Transform());
-            StandInLoop.Objects.Add(this);
-        }
+        public GameObject(string name) : this(name, false, false) => isActiveSelf = true;
 
         /// <summary>A new object with the components added in order (each Awake runs while adding).</summary>
         public GameObject(string name, params Type[] components) : this(name)
@@ -39,7 +34,6 @@ namespace UnityEngine
         {
             this.name = name;
             IsAsset = asset;
-            isActiveSelf = false;
             Attach(rectTransform ? new RectTransform() : new Transform());
             StandInLoop.Objects.Add(this);
         }
@@ -78,7 +72,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Activates or deactivates the object; OnEnable/OnDisable (and first Awake) follow.</summary>
+        /// <summary>OnEnable/OnDisable (and a first Awake) follow the change of activeInHierarchy.</summary>
         public void SetActive(bool value)
         {
             if (isActiveSelf == value) return;
@@ -95,18 +89,17 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        /// <summary>Adds a component (and the ones it requires); Awake/OnEnable run now when active.</summary>
+        /// <summary>Adds a component (after the ones it requires); their Awake/OnEnable run now when active.</summary>
         public Component AddComponent(Type componentType)
         {
             Component c = AddQuiet(componentType, true);
-            if (activeInHierarchy) StandInLifecycle.AwakeAndEnable(c);
+            if (activeInHierarchy)
+                foreach (Component added in Components.Where(x => !x.Awoken).ToArray()) StandInLifecycle.AwakeAndEnable(added);
             return c;
         }
 
         internal Component AddQuiet(Type type, bool withRequired)
         {
-            if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
-                throw new ArgumentException($"{type.Name} is not a component type that can be added");
             if (withRequired) AddRequired(type);
             if (type == typeof(Transform)) return transform;
             if (type == typeof(RectTransform))
@@ -149,19 +142,6 @@ namespace UnityEngine
             var found = new List<T>();
             Collect(this, includeInactive, found);
             return found.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) =>
-            GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-
-        public T GetComponentInParent<T>()
-        {
-            for (GameObject g = this; g != null; g = g.transform.ParentObject)
-            {
-                T c = g.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
         }
 
         private static void Collect<T>(GameObject g, bool includeInactive, List<T> found)

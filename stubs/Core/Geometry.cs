@@ -4,12 +4,9 @@ using System;
 namespace UnityEngine
 {
     /// <summary>Rotation value; only the identity is used (transforms do not rotate here).</summary>
-    [Serializable]
     public struct Quaternion
     {
-        public float w;
-
-        public static Quaternion identity => new Quaternion { w = 1f };
+        public static Quaternion identity => default;
     }
 
     /// <summary>Axis-aligned box: centre and extents (half the size); setters change only those two.</summary>
@@ -45,11 +42,8 @@ namespace UnityEngine
 
         public Vector3 min => m_Center - m_Extents;
         public Vector3 max => m_Center + m_Extents;
-
-        public override string ToString() => $"Center: {m_Center}, Extents: {m_Extents}";
     }
 
-    /// <summary>2D rectangle from (x, y) with width and height.</summary>
     [Serializable]
     public struct Rect
     {

@@ -6,7 +6,6 @@ namespace UnityEngine
     {
         public static Color color { get; set; } = Color.white;
 
-        /// <summary>Editor only: a player does not draw it.</summary>
         public static void DrawWireCube(Vector3 center, Vector3 size)
         {
         }

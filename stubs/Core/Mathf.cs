@@ -3,7 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    /// <summary>Float math.</summary>
     public struct Mathf
     {
         public const float Deg2Rad = (float)(Math.PI / 180.0);

@@ -9,17 +9,14 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         /// <summary>
-        /// Starts a coroutine: it runs at once up to its first yield, then resumes from the loop.
-        /// Returns null (and logs an error) when the GameObject is inactive, as Unity does.
+        /// Runs the routine at once up to its first yield, then resumes it from the loop. On an inactive
+        /// object nothing runs: an error is logged and null returned.
         /// </summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            if (IsDestroyed || !gameObject.activeInHierarchy)
-            {
-                Debug.LogError($"Coroutine couldn't be started because the the game object '{name}' is inactive!");
-                return null;
-            }
-            return Coroutine.Start(this, routine);
+            if (!IsDestroyed && gameObject.activeInHierarchy) return Coroutine.Start(this, routine);
+            Debug.LogError($"StartCoroutine: '{name}' is inactive");
+            return null;
         }
     }
 }

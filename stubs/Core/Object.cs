@@ -14,12 +14,11 @@ namespace UnityEngine
     {
         private string objectName = "";
 
-        /// <summary>True once the object was destroyed (then it is "fake null").</summary>
         internal bool IsDestroyed;
 
         #region Name
 
-        /// <summary>The object's name (a component shares its GameObject's name).</summary>
+        /// <summary>A component shares its GameObject's name.</summary>
         public string name
         {
             get => GetName();
@@ -45,7 +44,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object x, Object y) => !(x == y);
 
-        /// <summary>True when the object exists and was not destroyed.</summary>
         public static implicit operator bool(Object exists) => !IsNull(exists);
 
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsDestroyed;
@@ -61,7 +59,7 @@ namespace UnityEngine
         /// <summary>Destroys the object at the end of the current frame.</summary>
         public static void Destroy(Object obj) => StandInLoop.DestroyLater(obj);
 
-        public static void DestroyImmediate(Object obj) => StandInLoop.DestroyNow(obj);
+        public static void DestroyImmediate(Object obj) => StandInLifecycle.Destroy(obj);
 
         /// <summary>Marks the root of the target's hierarchy as surviving scene loads.</summary>
         public static void DontDestroyOnLoad(Object target)
@@ -81,19 +79,15 @@ namespace UnityEngine
         /// <summary>Every active scene object of the type, in creation order.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object => FindAll(typeof(T)).Cast<T>().ToArray();
 
-        private static IEnumerable<Object> FindAll(Type type)
-        {
-            if (type == typeof(GameObject))
-                return StandInLoop.Objects.Where(g => !g.IsDestroyed && g.activeInHierarchy).ToArray();
-            return StandInLoop.Components
-                .Where(c => !c.IsDestroyed && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).ToArray();
-        }
+        private static IEnumerable<Object> FindAll(Type type) =>
+            StandInLoop.Components.Where(c => !c.IsDestroyed && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy)
+                .ToArray();
 
         #endregion
 
         #region Instantiate
 
-        /// <summary>Clones the object (a whole GameObject tree for GameObjects and components).</summary>
+        /// <summary>Clones a whole GameObject tree (the original's, for a component) or another object.</summary>
         public static T Instantiate<T>(T original) where T : Object =>
             (T)StandInClone.Clone(original, null, false, null);
 
@@ -105,7 +99,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)StandInClone.Clone(original, null, false, position);
-
 
         #endregion
     }

@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
-    /// <summary>Small persistent key/value store.</summary>
     public static class PlayerPrefs
     {
         private static JObject values;
@@ -28,13 +27,6 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) => Put(key, new JValue(value));
 
-        public static void DeleteAll()
-        {
-            Values.RemoveAll();
-            Save();
-        }
-
-        /// <summary>Writes the values to the file.</summary>
         public static void Save() => File.WriteAllText(FilePath, Values.ToString());
 
         private static void Put(string key, JValue value)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Random: seedable random numbers (int Range excludes max, float Range includes both).
+// Stand-in for UnityEngine.Random: random numbers (int Range excludes max, float Range includes both).
 namespace UnityEngine
 {
     public static class Random

@@ -2,13 +2,11 @@
 // the sprite, position and scale, and StandInDescribe tells the host what would be shown.
 namespace UnityEngine
 {
-    public class Renderer : Component
+    public abstract class Renderer : Component
     {
-        /// <summary>World-space box of what is drawn.</summary>
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        public abstract Bounds bounds { get; }
     }
 
-    /// <summary>Draws a sprite at the transform.</summary>
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
@@ -20,7 +18,7 @@ namespace UnityEngine
         {
             get
             {
-                if (sprite == null) return base.bounds;
+                if (sprite == null) return new Bounds(transform.position, Vector3.zero);
                 Bounds local = sprite.bounds;
                 Vector3 scale = transform.lossyScale;
                 Vector3 c = Vector3.Scale(local.center, scale);

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Screen: the screen size the host sets (default 1080x1920).
 namespace UnityEngine
 {
-    /// <summary>Screen size in pixels.</summary>
     public static class Screen
     {
         public static int width { get; private set; } = 1080;

@@ -78,11 +78,7 @@ namespace UnityEngine
                 case ".png":
                     var texture = (Texture2D)Cached(file, () => Texture2D.FromPng(name, File.ReadAllBytes(file)));
                     result = type != typeof(Sprite) ? texture : Cached(file + "|sprite", () =>
-                    {
-                        Sprite s = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-                        s.name = name;
-                        return s;
-                    });
+                        Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)));
                     break;
                 case ".wav":
                     result = Cached(file, () => AudioClip.FromWav(name, File.ReadAllBytes(file)));
@@ -103,19 +99,15 @@ namespace UnityEngine
             return o;
         }
 
-        /// <summary>An asset of the file's "type" key (or the requested type) with fields from the JSON.</summary>
-        private static Object LoadScriptable(Type requested, string file, string name)
+        /// <summary>An asset of the requested type with fields from the JSON.</summary>
+        private static Object LoadScriptable(Type type, string file, string name)
         {
-            if (Cache.TryGetValue(file, out Object cached) && !cached.IsDestroyed && requested.IsInstanceOfType(cached))
+            if (Cache.TryGetValue(file, out Object cached) && !cached.IsDestroyed && type.IsInstanceOfType(cached))
                 return cached;
-            JObject json = JObject.Parse(File.ReadAllText(file));
-            Type type = json["type"] != null ? ResolveType((string)json["type"], typeof(Object), file) : requested;
-            if (type.IsAbstract || typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
-                throw new InvalidOperationException($"{file}: cannot create an asset of type {type.Name}; add a \"type\" key");
             var asset = (Object)StandInClone.New(type);
             asset.name = name;
             Cache[file] = asset;
-            foreach (JProperty p in json.Properties().Where(p => p.Name != "type"))
+            foreach (JProperty p in JObject.Parse(File.ReadAllText(file)).Properties())
                 SetMember(asset, p.Name, p.Value, null, file);
             return asset;
         }
@@ -141,13 +133,12 @@ namespace UnityEngine
             bool rect = components.Any(c => (string)c["type"] == nameof(RectTransform));
             var go = new GameObject((string)node["name"] ?? "GameObject", rect, true);
             go.SetActiveQuiet((bool?)node["active"] ?? true);
-            go.tag = (string)node["tag"] ?? go.tag;
             go.transform.SetParent(parent?.transform, false);
             if (node["position"] != null) go.transform.localPosition = (Vector3)Convert(node["position"], typeof(Vector3), null, file);
             if (node["scale"] != null) go.transform.localScale = (Vector3)Convert(node["scale"], typeof(Vector3), null, file);
             foreach (JObject entry in components)
             {
-                Type type = ResolveType((string)entry["type"], typeof(Component), file);
+                Type type = ResolveType((string)entry["type"], file);
                 entries.Add((type == typeof(RectTransform) ? go.transform : go.AddQuiet(type, false), entry));
             }
             foreach (Component c in go.Components.ToArray()) go.AddRequired(c.GetType());
@@ -156,29 +147,20 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>A non-abstract type by simple or full name deriving from baseType; referenced assemblies are loaded on a miss.</summary>
-        private static Type ResolveType(string name, Type baseType, string file)
+        /// <summary>A component type, by simple or full name, of the loaded assemblies.</summary>
+        private static Type ResolveType(string name, string file)
         {
-            if (Types.TryGetValue(baseType.Name + ":" + name, out Type found)) return found;
-            for (int attempt = 0; attempt < 2 && found == null; attempt++)
-            {
-                if (attempt == 1)
-                    foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().ToArray())
-                    foreach (AssemblyName r in a.GetReferencedAssemblies())
-                        try { Assembly.Load(r); } catch (IOException) { }
-                Type[] matches = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a =>
-                    {
-                        try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
-                    })
-                    .Where(t => (t.Name == name || t.FullName == name) && baseType.IsAssignableFrom(t) && !t.IsAbstract)
-                    .Distinct().ToArray();
-                if (matches.Length > 1)
-                    throw new InvalidOperationException($"{file}: type name '{name}' is ambiguous: " +
-                                                        string.Join(", ", matches.Select(t => t.FullName)));
-                found = matches.FirstOrDefault();
-            }
-            return Types[baseType.Name + ":" + name] = found ??
-                   throw new InvalidOperationException($"{file}: unknown {baseType.Name} type '{name}'");
+            if (Types.TryGetValue(name, out Type found)) return found;
+            Type[] matches = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a =>
+                {
+                    try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
+                })
+                .Where(t => (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
+                .ToArray();
+            if (matches.Length != 1)
+                throw new InvalidOperationException($"{file}: component type '{name}' is " + (matches.Length == 0 ? "unknown" :
+                    "ambiguous: " + string.Join(", ", matches.Select(t => t.FullName))));
+            return Types[name] = matches[0];
         }
 
         #endregion
@@ -222,15 +204,13 @@ namespace UnityEngine
             if (target.IsPrimitive || target == typeof(string))
                 return System.Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
             bool list = target.IsGenericType && target.GetGenericTypeDefinition() == typeof(List<>);
-            if ((target.IsArray || list) && value is IEnumerable items && !(value is string) && !(value is JObject))
+            if ((target.IsArray || list) && value is IEnumerable items)
             {
                 Type element = target.IsArray ? target.GetElementType() : target.GetGenericArguments()[0];
                 object[] converted = items.Cast<object>().Select(i => Convert(i, element, root, where)).ToArray();
-                var result = target.IsArray ? Array.CreateInstance(element, converted.Length) : (IList)Activator.CreateInstance(target);
-                for (int i = 0; i < converted.Length; i++)
-                    if (target.IsArray) result[i] = converted[i];
-                    else result.Add(converted[i]);
-                return result;
+                Array array = Array.CreateInstance(element, converted.Length);
+                converted.CopyTo(array, 0);
+                return target.IsArray ? array : Activator.CreateInstance(target, array);
             }
             if (value is JArray numbers && target.IsValueType)
             {

@@ -77,20 +77,11 @@ namespace UnityEngine
 
         #region Instantiate
 
-        /// <summary>Clones an object; GameObjects and components clone their whole GameObject tree.</summary>
+        /// <summary>Clones the GameObject tree of a GameObject or component; returns the original's clone.</summary>
         internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position)
         {
-            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
+            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
-            if (source == null)
-            {
-                Object copy = (Object)New(original.GetType());
-                copy.name = original.name + "(Clone)";
-                CopyFields(original, copy, map);
-                return copy;
-            }
-
             GameObject root = CloneTree(source, null, map);
             root.name = source.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map.ToArray())
@@ -106,9 +97,8 @@ namespace UnityEngine
             }
             if (parent != null) root.transform.SetParent(parent, worldPositionStays);
             if (position.HasValue) root.transform.position = position.Value;
-            bool wasActive = root.activeInHierarchy;
             root.SetActiveQuiet(source.activeSelf);
-            StandInLifecycle.HierarchyChanged(root, wasActive);
+            StandInLifecycle.HierarchyChanged(root, false);
             return map[original];
         }
 
@@ -162,14 +152,12 @@ namespace UnityEngine
                 }
             }
             Type t = value.GetType();
-            if (t.IsPrimitive || t.IsEnum || (t.IsValueType && IsStandIn(t))) return value;
+            if (t.IsPrimitive || t.IsEnum) return value;
             if (depth > 10) return null;
-            object result = t.IsValueType ? RuntimeHelpersCopy(value) : New(t);
+            object result = t.IsValueType ? value : New(t);
             CopyFields(value, result, map, depth + 1);
             return result;
         }
-
-        private static object RuntimeHelpersCopy(object boxed) => System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(boxed);
 
         #endregion
     }

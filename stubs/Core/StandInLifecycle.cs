@@ -16,7 +16,6 @@ namespace UnityEngine
     internal static class StandInLifecycle
     {
         private static readonly Dictionary<(Type, string), MethodInfo> Cache = new Dictionary<(Type, string), MethodInfo>();
-        private static readonly HashSet<GameObject> Destroying = new HashSet<GameObject>();
 
         #region Messages
 
@@ -143,34 +142,26 @@ namespace UnityEngine
         internal static void Destroy(Object obj)
         {
             if (ReferenceEquals(obj, null) || obj.IsDestroyed) return;
-            if (obj is Transform) Debug.LogError("Destroying the Transform component is not permitted.");
-            else if (obj is Component c)
+            if (obj is Component c)
             {
                 Disable(c, true);
                 if (c.Awoken) Call(c, "OnDestroy");
                 c.IsDestroyed = true;
                 c.Owner.Components.Remove(c);
             }
-            else if (obj is GameObject root && Destroying.Add(root))
+            else if (obj is GameObject root)
             {
-                try
-                {
-                    var tree = new List<GameObject>();
-                    Flatten(root, tree);
-                    List<Component> parts = tree.SelectMany(g => g.Components).ToList();
-                    parts.ForEach(part => Disable(part, true));
-                    foreach (Component part in parts)
-                        if (part.Awoken && !part.IsDestroyed) Call(part, "OnDestroy");
-                    root.transform.DetachFromParent();
-                    foreach (GameObject g in tree) g.IsDestroyed = true;
-                    parts.ForEach(part => part.IsDestroyed = true);
-                }
-                finally
-                {
-                    Destroying.Remove(root);
-                }
+                var tree = new List<GameObject>();
+                Flatten(root, tree);
+                List<Component> parts = tree.SelectMany(g => g.Components).ToList();
+                parts.ForEach(part => Disable(part, true));
+                foreach (Component part in parts)
+                    if (part.Awoken && !part.IsDestroyed) Call(part, "OnDestroy");
+                root.transform.DetachFromParent();
+                foreach (GameObject g in tree) g.IsDestroyed = true;
+                parts.ForEach(part => part.IsDestroyed = true);
             }
-            else if (!(obj is GameObject)) obj.IsDestroyed = true;
+            else obj.IsDestroyed = true;
         }
 
         private static void Flatten(GameObject go, List<GameObject> into)

@@ -8,7 +8,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     /// <summary>
-    /// The loop. One frame: Time.deltaTime, input, deferred stand-in work, Start for new components,
+    /// The loop. One frame: Time.deltaTime, input, Start for new components,
     /// Update, coroutines (null / WaitForSeconds / async operations), tweens, WaitForEndOfFrame
     /// coroutines, then pending Destroys.
     /// </summary>
@@ -19,14 +19,13 @@ namespace UnityEngine
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly List<Component> Components = new List<Component>();
         private static readonly List<Object> PendingDestroy = new List<Object>();
-        private static readonly List<Action> Deferred = new List<Action>();
 
         public static int FrameCount { get; private set; }
 
         /// <summary>True inside a frame until the end-of-frame phase starts.</summary>
         internal static bool BeforeEndOfFrame { get; private set; }
 
-        /// <summary>Called once per frame with Time.deltaTime, after coroutines (DOTween stand-in).</summary>
+        /// <summary>Once per frame with Time.deltaTime, after coroutines (DOTween, web and Addressables stand-ins).</summary>
         internal static event Action<float> TweenStep;
 
         /// <summary>Raised by UnloadAll after the objects are gone (stand-ins with static state reset).</summary>
@@ -40,9 +39,6 @@ namespace UnityEngine
             BeforeEndOfFrame = true;
             Time.Advance(FrameTime);
             Input.NextFrame();
-            Action[] work = Deferred.ToArray();
-            Deferred.Clear();
-            foreach (Action action in work) action();
             StandInLifecycle.RunStarts();
             StandInLifecycle.RunUpdates();
             Coroutine.Tick(false);
@@ -59,30 +55,24 @@ namespace UnityEngine
             Components.RemoveAll(c => c.IsDestroyed);
         }
 
-        /// <summary>Runs Frame() ceil(seconds / FrameTime) times.</summary>
         public static void Run(float seconds)
         {
             int frames = (int)Math.Ceiling(seconds * 60.0 - 1e-6);
             for (int i = 0; i < frames; i++) Frame();
         }
 
-        /// <summary>Runs the action at the start of the next frame, before Start and Update (stand-in work).</summary>
-        internal static void Defer(Action action) => Deferred.Add(action);
-
         internal static void DestroyLater(Object obj)
         {
             if (!ReferenceEquals(obj, null) && !PendingDestroy.Contains(obj)) PendingDestroy.Add(obj);
         }
-
-        internal static void DestroyNow(Object obj) => StandInLifecycle.Destroy(obj);
 
         #endregion
 
         #region Host control
 
         /// <summary>
-        /// Destroys every object at once (DontDestroyOnLoad ones too), clears coroutines, deferred work,
-        /// pending input and asset caches, raises Unloading, and resets Screen, Time and the language.
+        /// Destroys every object at once (DontDestroyOnLoad ones too), clears coroutines, pending input and
+        /// asset caches, raises Unloading, and resets Screen, Time and the language.
         /// </summary>
         public static void UnloadAll()
         {
@@ -92,7 +82,6 @@ namespace UnityEngine
             Objects.Clear();
             Components.Clear();
             PendingDestroy.Clear();
-            Deferred.Clear();
             Coroutine.Running.Clear();
             StandInAssets.ClearCache();
             Input.Reset();
@@ -103,15 +92,14 @@ namespace UnityEngine
             Unloading?.Invoke();
         }
 
-        /// <summary>Runs the [RuntimeInitializeOnLoadMethod(BeforeSceneLoad)] static methods of the assembly.</summary>
+        /// <summary>Runs the [RuntimeInitializeOnLoadMethod(BeforeSceneLoad)] static methods of the assembly (the only load type here).</summary>
         public static void RunBeforeSceneLoad(Assembly asm)
         {
             const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic |
                                        BindingFlags.DeclaredOnly;
             foreach (Type type in asm.GetTypes())
             foreach (MethodInfo m in type.GetMethods(flags))
-                if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>()?.loadType ==
-                    RuntimeInitializeLoadType.BeforeSceneLoad)
+                if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute)))
                     m.Invoke(null, null);
         }
 

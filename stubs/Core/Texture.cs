@@ -6,9 +6,9 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        public virtual int width { get; protected set; }
-        public virtual int height { get; protected set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public int width { get; protected set; }
+        public int height { get; protected set; }
+        public FilterMode filterMode { get; set; }
     }
 
     /// <summary>A texture with pixels in memory (row 0 is the bottom row).</summary>
@@ -29,13 +29,12 @@ namespace UnityEngine
 
         public TextureFormat format { get; }
 
-        /// <summary>Pixels, bottom row first; allocated (transparent black) on first use.</summary>
+        /// <summary>Allocated (transparent black) on first use.</summary>
         internal Color32[] Pixels => pixels ?? (pixels = new Color32[width * height]);
 
-        /// <summary>Uploads to the GPU in Unity; nothing to do for memory-only pixels.</summary>
+        /// <summary>Uploads to the GPU in Unity; memory-only pixels need nothing.</summary>
         public void Apply()
         {
-            if (IsDestroyed) throw new InvalidOperationException("The Texture2D has been destroyed");
         }
 
         /// <summary>

@@ -14,33 +14,23 @@ namespace UnityEngine
     {
         internal readonly List<Transform> Children = new List<Transform>();
         private Transform parentTransform;
-        private Vector3 localPos;
-        private Vector3 localScl = Vector3.one;
 
         internal GameObject ParentObject => parentTransform?.Owner;
 
         #region Position and scale
 
-        public Vector3 localPosition
-        {
-            get => localPos;
-            set => localPos = value;
-        }
+        public Vector3 localPosition { get; set; }
 
-        public Vector3 localScale
-        {
-            get => localScl;
-            set => localScl = value;
-        }
+        public Vector3 localScale { get; set; } = Vector3.one;
 
         public Vector3 position
         {
-            get => parentTransform == null ? localPos : parentTransform.TransformPoint(localPos);
-            set => localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value);
+            get => parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition);
+            set => localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value);
         }
 
         public Vector3 lossyScale =>
-            parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl);
+            parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
         public Vector3 TransformPoint(Vector3 point) => position + Vector3.Scale(lossyScale, point);
 
@@ -74,8 +64,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) => Children[index];
 
-        public void SetParent(Transform p) => SetParent(p, true);
-
         /// <summary>Re-parents; with worldPositionStays the world position and scale are kept.</summary>
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -90,7 +78,7 @@ namespace UnityEngine
             if (worldPositionStays)
             {
                 position = worldPos;
-                localScl = p == null ? worldScale : Divide(worldScale, p.lossyScale);
+                localScale = p == null ? worldScale : Divide(worldScale, p.lossyScale);
             }
             StandInLifecycle.HierarchyChanged(Owner, wasActive);
         }
@@ -112,8 +100,8 @@ namespace UnityEngine
         /// <summary>Called when a RectTransform replaces this Transform on its GameObject.</summary>
         internal void TakeOver(Transform old)
         {
-            localPos = old.localPos;
-            localScl = old.localScl;
+            localPosition = old.localPosition;
+            localScale = old.localScale;
             parentTransform = old.parentTransform;
             if (parentTransform != null) parentTransform.Children[parentTransform.Children.IndexOf(old)] = this;
             Children.AddRange(old.Children);
@@ -140,8 +128,6 @@ namespace UnityEngine
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 
         /// <summary>Fills bottom-left, top-left, top-right, bottom-right in world space.</summary>
         public void GetWorldCorners(Vector3[] fourCornersArray)

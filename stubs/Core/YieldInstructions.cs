@@ -2,7 +2,6 @@
 // the values a coroutine may yield (see Coroutine for how each one is waited on).
 namespace UnityEngine
 {
-    /// <summary>Base of the engine's yieldable values.</summary>
     public class YieldInstruction
     {
     }

@@ -21,7 +21,6 @@ namespace DG.Tweening
         internal void Add(Tween tween)
         {
             DOTween.Remove(tween);
-            tween.owner = this;
             items.Add((tween, duration));
             duration += tween.delay + tween.duration;
         }

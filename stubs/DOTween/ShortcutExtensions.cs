@@ -7,13 +7,13 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
-            new StandInVectorTweener(target, false, -1, endValue, duration);
+            new StandInVectorTweener(target, false, false, endValue, duration);
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration) =>
-            new StandInVectorTweener(target, false, 1, new Vector3(0f, endValue, 0f), duration);
+            new StandInVectorTweener(target, false, true, new Vector3(0f, endValue, 0f), duration);
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) =>
-            new StandInVectorTweener(target, true, 1, new Vector3(0f, endValue, 0f), duration);
+            new StandInVectorTweener(target, true, true, new Vector3(0f, endValue, 0f), duration);
 
         /// <summary>Moves from the current position through the waypoints (resolution only shapes gizmos in DOTween).</summary>
         public static Tweener DOPath(this Transform target, Vector3[] path, float duration,

@@ -33,14 +33,6 @@ namespace DG.Tweening
             for (int i = 0; i < lengths.Length; i++) lengths[i] = (points[i + 1] - points[i]).magnitude;
         }
 
-        internal override void MakeFrom()
-        {
-            Startup();
-            Array.Reverse(points);
-            Array.Reverse(lengths);
-            Apply(0f);
-        }
-
         internal override void Apply(float time)
         {
             if (lengths.Length == 0) return;

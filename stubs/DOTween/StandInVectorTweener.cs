@@ -1,5 +1,5 @@
 // Part of the DOTween stand-in (DG.Tweening): the tweener behind DOMove, DOMoveY and DOLocalMoveY,
-// which moves a Transform's (local) position, whole or on one axis.
+// which moves a Transform's (local) position, whole or only its y.
 using UnityEngine;
 
 namespace DG.Tweening
@@ -9,16 +9,15 @@ namespace DG.Tweening
     {
         private readonly Transform target;
         private readonly bool local;
-        private readonly int axis;
+        private readonly bool onlyY;
         private Vector3 start, end;
         private bool captured;
 
-        /// <param name="axis">0, 1 or 2 to move only x, y or z; -1 for the whole vector.</param>
-        internal StandInVectorTweener(Transform target, bool local, int axis, Vector3 end, float duration) : base(duration)
+        internal StandInVectorTweener(Transform target, bool local, bool onlyY, Vector3 end, float duration) : base(duration)
         {
             this.target = target;
             this.local = local;
-            this.axis = axis;
+            this.onlyY = onlyY;
             this.end = end;
         }
 
@@ -39,33 +38,22 @@ namespace DG.Tweening
             if (captured) return;
             captured = true;
             start = Value;
-            if (isRelative) end = axis < 0 ? start + end : With(end, Get(start) + Get(end));
+            if (isRelative) end += start;
         }
 
-        internal override void MakeFrom()
+        /// <summary>Makes the end value the start: jumps there at once and tweens back to the current value.</summary>
+        internal void MakeFrom()
         {
             Startup();
-            Vector3 from = end;
-            end = start;
-            start = from;
+            (start, end) = (end, start);
             Apply(0f);
         }
 
         internal override void Apply(float time)
         {
-            float e = Eased(time);
-            Vector3 value = start + (end - start) * e;
-            Value = axis < 0 ? value : With(Value, Get(value));
-        }
-
-        private float Get(Vector3 v) => axis == 0 ? v.x : axis == 1 ? v.y : v.z;
-
-        private Vector3 With(Vector3 v, float value)
-        {
-            if (axis == 0) v.x = value;
-            else if (axis == 1) v.y = value;
-            else v.z = value;
-            return v;
+            Vector3 value = start + (end - start) * Eased(time);
+            Vector3 now = Value;
+            Value = onlyY ? new Vector3(now.x, value.y, now.z) : value;
         }
     }
 }

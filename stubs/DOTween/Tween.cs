@@ -4,7 +4,6 @@ using System;
 
 namespace DG.Tweening
 {
-    /// <summary>Callback of a tween (OnStart, OnUpdate, OnComplete).</summary>
     public delegate void TweenCallback();
 
     /// <summary>
@@ -20,16 +19,14 @@ namespace DG.Tweening
         internal float duration;
         internal float delay;
         internal Ease ease;
-        internal int loops = 1;
+        internal bool loopsForever;
         internal bool isRelative;
         internal TweenCallback onStart, onUpdate, onComplete;
         internal bool active = true;
-        internal Sequence owner;
         private bool started;
         private bool nestedComplete;
-        private double delayLeft = -1.0;
-        private double elapsed;
-        private int loopsDone;
+        private float waited;
+        private float elapsed;
 
         protected Tween(float duration, Ease ease)
         {
@@ -41,7 +38,6 @@ namespace DG.Tweening
         /// <summary>True when the animated object was destroyed (the tween is then dropped).</summary>
         internal abstract bool TargetGone { get; }
 
-        /// <summary>Takes the start values (once).</summary>
         internal abstract void Startup();
 
         /// <summary>Sets the animated values for a time inside one loop (0..duration).</summary>
@@ -55,26 +51,23 @@ namespace DG.Tweening
         /// <summary>One update of a tween that is not nested in a sequence.</summary>
         internal void Advance(float deltaTime)
         {
-            if (delayLeft < 0f) delayLeft = delay;
-            if (delayLeft > 0f)
+            if (waited < delay)
             {
-                delayLeft -= deltaTime;
-                if (delayLeft > 0f) return;
-                deltaTime = (float)-delayLeft;
-                delayLeft = 0.0;
+                waited += deltaTime;
+                if (waited < delay) return;
+                deltaTime = waited - delay;
             }
             if (!Begin()) return;
             elapsed += deltaTime;
-            while (duration > 0f && elapsed >= duration && (loops < 0 || loopsDone + 1 < loops))
+            while (loopsForever && duration > 0f && elapsed >= duration)
             {
                 elapsed -= duration;
-                loopsDone++;
                 Apply(duration);
                 Rewind();
             }
-            Apply((float)Math.Min(elapsed, duration));
+            Apply(Math.Min(elapsed, duration));
             onUpdate?.Invoke();
-            if (active && elapsed >= duration && loops >= 0)
+            if (active && elapsed >= duration && !loopsForever)
             {
                 active = false;
                 onComplete?.Invoke();
@@ -107,14 +100,10 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>A tween that animates one value of a target.</summary>
     public abstract class Tweener : Tween
     {
         protected Tweener(float duration) : base(duration, Ease.OutQuad)
         {
         }
-
-        /// <summary>Makes the given end value the start: jumps there at once and tweens back to the current value.</summary>
-        internal abstract void MakeFrom();
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for DG.Tweening.TweenExtensions (DOTween): control calls on a running tween.
 namespace DG.Tweening
 {
-    /// <summary>Queries and control of a tween.</summary>
     public static class TweenExtensions
     {
         /// <summary>False once the tween was killed or has completed.</summary>

@@ -1,7 +1,6 @@
 // Stand-in for DG.Tweening.TweenSettingsExtensions (DOTween): the chainable settings the game calls.
 namespace DG.Tweening
 {
-    /// <summary>Settings for a tween, each returning the tween for chaining.</summary>
     public static class TweenSettingsExtensions
     {
         /// <summary>Adds the tween at the end of the sequence; the sequence now owns it.</summary>
@@ -24,10 +23,10 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Repeats the tween (Restart); -1 repeats forever.</summary>
+        /// <summary>-1 restarts the tween forever (the only count the game passes); others play it once.</summary>
         public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
-            t.loops = loops == 0 ? 1 : loops;
+            t.loopsForever = loops < 0;
             return t;
         }
 
@@ -38,10 +37,10 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Jumps to the given end value at once and tweens back to the current value.</summary>
+        /// <summary>Jumps to the given end value at once and tweens back to the current value (DOMove tweens).</summary>
         public static T From<T>(this T t) where T : Tweener
         {
-            t.MakeFrom();
+            ((StandInVectorTweener)(Tweener)t).MakeFrom();
             return t;
         }
 

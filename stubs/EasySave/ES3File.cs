@@ -49,8 +49,6 @@ public class ES3File
     public T Load<T>(string key, T defaultValue) =>
         content.TryGetValue(key, out JToken token) ? token.ToObject<T>(Serializer) : defaultValue;
 
-    public bool KeyExists(string key) => content.ContainsKey(key);
-
     /// <summary>Removes every key, in memory.</summary>
     public void Clear() => content = new JObject();
 

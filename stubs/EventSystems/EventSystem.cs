@@ -8,9 +8,8 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
         /// <summary>The enabled event system that dispatches (the last one enabled).</summary>
-        public static EventSystem current { get; private set; }
+        private static EventSystem current;
 
-        /// <summary>Pixels a pointer must move before a drag starts.</summary>
         public int pixelDragThreshold { get; set; } = 10;
 
         private void OnEnable()
@@ -33,11 +32,11 @@ namespace UnityEngine.EventSystems
             // Topmost: the collider nearest the camera (smallest z), then the one created last.
             IPointerDownHandler target = FindObjectsOfType<Collider2D>()
                 .Select((collider, order) => (collider, order))
-                .Where(c => c.collider.enabled && c.collider.OverlapPoint(world))
+                .Where(c => c.collider.OverlapPoint(world))
                 .OrderBy(c => c.collider.transform.position.z).ThenByDescending(c => c.order)
                 .Select(c => c.collider.GetComponentInParent<IPointerDownHandler>())
                 .FirstOrDefault(h => h != null);
-            target?.OnPointerDown(new PointerEventData(this) { position = screen });
+            target?.OnPointerDown(new PointerEventData());
         }
     }
 }

@@ -1,14 +1,13 @@
-// Stand-in for UnityEngine.EventSystems.IEventSystemHandler and IPointerDownHandler.
+// Stand-in for UnityEngine.EventSystems.IPointerDownHandler and PointerEventData (whose handler reads nothing of it).
 namespace UnityEngine.EventSystems
 {
-    /// <summary>Marks a receiver of event-system events.</summary>
-    public interface IEventSystemHandler
-    {
-    }
-
     /// <summary>Receives a press on the object's collider.</summary>
-    public interface IPointerDownHandler : IEventSystemHandler
+    public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
+    }
+
+    public class PointerEventData
+    {
     }
 }

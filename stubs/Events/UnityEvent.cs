@@ -1,62 +1,46 @@
-// Stand-in for UnityEngine.Events (UnityAction, UnityAction<T0>, UnityEventBase, UnityEvent, UnityEvent<T0>):
-// listener lists that Button.onClick and InputField.onValueChanged hand out.
-using System;
+// Stand-in for UnityEngine.Events (UnityAction, UnityAction<T0>, UnityEvent, UnityEvent<T0>): listener lists
+// that Button.onClick and InputField.onValueChanged hand out.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    /// <summary>A listener without arguments.</summary>
     public delegate void UnityAction();
 
-    /// <summary>A listener with one argument.</summary>
     public delegate void UnityAction<T0>(T0 arg0);
 
     /// <summary>
-    /// Ordered list of listeners. The same listener may be added twice; removal uses delegate equality
-    /// (same target and method) and drops one registration, a missing one is ignored.
+    /// Listeners called in the order they were added, as they were when Invoke began. The same listener may
+    /// be added twice; removal uses delegate equality (same target and method) and drops one registration,
+    /// a missing one is ignored.
     /// </summary>
-    public abstract class UnityEventBase
+    public class UnityEvent
     {
-        private readonly List<Delegate> listeners = new List<Delegate>();
+        private readonly List<UnityAction> listeners = new List<UnityAction>();
 
-        internal void AddDelegate(Delegate call)
-        {
-            if (call != null) listeners.Add(call);
-        }
+        public void AddListener(UnityAction call) => listeners.Add(call);
 
-        internal void RemoveDelegate(Delegate call)
+        public void RemoveListener(UnityAction call)
         {
             int index = listeners.LastIndexOf(call);
             if (index >= 0) listeners.RemoveAt(index);
         }
 
-        /// <summary>Listeners as they are when the event is raised (changes during Invoke take effect next time).</summary>
-        internal Delegate[] Snapshot() => listeners.ToArray();
-    }
-
-    /// <summary>An event without arguments (Button.onClick).</summary>
-    public class UnityEvent : UnityEventBase
-    {
-        public void AddListener(UnityAction call) => AddDelegate(call);
-
-        public void RemoveListener(UnityAction call) => RemoveDelegate(call);
-
-        /// <summary>Calls every listener in the order they were added.</summary>
         public void Invoke()
         {
-            foreach (Delegate d in Snapshot()) ((UnityAction)d)();
+            foreach (UnityAction call in listeners.ToArray()) call();
         }
     }
 
-    /// <summary>An event with one argument (InputField.onValueChanged).</summary>
-    public abstract class UnityEvent<T0> : UnityEventBase
+    /// <summary>An event with one argument; listeners called in the order they were added.</summary>
+    public abstract class UnityEvent<T0>
     {
-        public void AddListener(UnityAction<T0> call) => AddDelegate(call);
+        private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
-        /// <summary>Calls every listener in the order they were added.</summary>
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+
         public void Invoke(T0 arg0)
         {
-            foreach (Delegate d in Snapshot()) ((UnityAction<T0>)d)(arg0);
+            foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
         }
     }
 }

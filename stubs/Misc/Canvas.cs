@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Canvas: the root of UI elements and the camera it is drawn with.
 namespace UnityEngine
 {
-    /// <summary>A UI root.</summary>
     public sealed class Canvas : Behaviour
     {
         /// <summary>The camera UI positions are converted with.</summary>

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Graphics: Blit copies a texture into a render texture, scaled with point sampling.
 namespace UnityEngine
 {
-    /// <summary>Drawing calls.</summary>
     public static class Graphics
     {
         /// <summary>Copies source over the whole of dest (nearest pixel).</summary>

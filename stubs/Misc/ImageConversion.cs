@@ -6,7 +6,6 @@ using System.Text;
 
 namespace UnityEngine
 {
-    /// <summary>Image file encoding of textures.</summary>
     public static class ImageConversion
     {
         private static uint[] crcTable;

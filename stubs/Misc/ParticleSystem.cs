@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.ParticleSystem: nothing is emitted; it records whether it is playing.
 namespace UnityEngine
 {
-    /// <summary>A particle effect.</summary>
     public sealed class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }

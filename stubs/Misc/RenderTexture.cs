@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.RenderTexture: an off-screen target of a size, with pixels Graphics.Blit fills.
 namespace UnityEngine
 {
-    /// <summary>A texture that can be drawn into.</summary>
     public class RenderTexture : Texture
     {
         private RenderTexture(int width, int height)
@@ -11,7 +10,6 @@ namespace UnityEngine
             Pixels = new Color32[width * height];
         }
 
-        /// <summary>Pixels, bottom row first.</summary>
         internal Color32[] Pixels { get; }
 
         /// <summary>The render target ReadPixels reads; null is the screen.</summary>

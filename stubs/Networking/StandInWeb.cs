@@ -8,10 +8,9 @@ namespace UnityEngine.Networking
     /// <summary>A request as a server stand-in sees it.</summary>
     public sealed class StandInRequest
     {
-        public string Method;
         public string Url;
-        public Dictionary<string, string> Fields = new Dictionary<string, string>();
-        public Dictionary<string, StandInFile> Files = new Dictionary<string, StandInFile>();
+        public Dictionary<string, string> Fields;
+        public Dictionary<string, StandInFile> Files;
     }
 
     /// <summary>A file of a multipart form.</summary>
@@ -47,19 +46,10 @@ namespace UnityEngine.Networking
         public static void Unregister(string host) => Servers.Remove(host);
 
         /// <summary>The answer of the host's server, or null when no server is registered for it.</summary>
-        internal static StandInResponse Send(StandInRequest request)
-        {
-            if (!Uri.TryCreate(request.Url, UriKind.Absolute, out Uri uri) ||
-                !Servers.TryGetValue(uri.Host, out Func<StandInRequest, StandInResponse> server)) return null;
-            try
-            {
-                return server(request) ?? new StandInResponse { Code = 500 };
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-                return new StandInResponse { Code = 500, Text = e.Message };
-            }
-        }
+        internal static StandInResponse Send(StandInRequest request) =>
+            Uri.TryCreate(request.Url, UriKind.Absolute, out Uri uri) &&
+            Servers.TryGetValue(uri.Host, out Func<StandInRequest, StandInResponse> server)
+                ? server(request)
+                : null;
     }
 }

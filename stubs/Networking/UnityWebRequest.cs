@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 
 namespace UnityEngine.Networking
 {
-    /// <summary>The received body.</summary>
     public class DownloadHandler
     {
         /// <summary>The body as text ("" before the request is done).</summary>
@@ -17,26 +16,18 @@ namespace UnityEngine.Networking
     /// <summary>What SendWebRequest returns; yield it to wait for the request.</summary>
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        internal UnityWebRequestAsyncOperation()
-        {
-        }
     }
 
-    /// <summary>An HTTP request to a server stand-in.</summary>
+    /// <summary>
+    /// An HTTP request to a server stand-in. A host without a server is a network error ("Cannot resolve
+    /// destination host"); an answer of code 400 or more an HTTP error ("HTTP/1.1 404 Not Found"), its body
+    /// still in downloadHandler.
+    /// </summary>
     public class UnityWebRequest : IDisposable
     {
         private static readonly List<UnityWebRequest> Pending = new List<UnityWebRequest>();
         private readonly StandInRequest request;
-        private UnityWebRequestAsyncOperation operation;
-
-        /// <summary>Outcome of a request.</summary>
-        public enum Result
-        {
-            InProgress,
-            Success,
-            ConnectionError,
-            ProtocolError,
-        }
+        private readonly UnityWebRequestAsyncOperation operation = new UnityWebRequestAsyncOperation();
 
         static UnityWebRequest()
         {
@@ -44,34 +35,27 @@ namespace UnityEngine.Networking
             StandInLoop.Unloading += Pending.Clear;
         }
 
-        private UnityWebRequest(string method, string uri, WWWForm form)
+        private UnityWebRequest(string uri, WWWForm form)
         {
-            request = new StandInRequest { Method = method, Url = uri };
-            if (form == null) return;
-            request.Fields = new Dictionary<string, string>(form.Fields);
-            request.Files = new Dictionary<string, StandInFile>(form.Files);
+            request = new StandInRequest
+            {
+                Url = uri,
+                Fields = new Dictionary<string, string>(form.Fields), Files = new Dictionary<string, StandInFile>(form.Files),
+            };
         }
-
-        public Result result { get; private set; } = Result.InProgress;
 
         public string error { get; private set; }
 
-        public long responseCode { get; private set; }
-
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 
-        public bool isNetworkError => result == Result.ConnectionError;
+        public bool isNetworkError { get; private set; }
 
-        public bool isHttpError => result == Result.ProtocolError;
+        public bool isHttpError { get; private set; }
 
-        /// <summary>A POST of the form's fields and files.</summary>
-        public static UnityWebRequest Post(string uri, WWWForm formData) => new UnityWebRequest("POST", uri, formData);
+        public static UnityWebRequest Post(string uri, WWWForm formData) => new UnityWebRequest(uri, formData);
 
-        /// <summary>Sends the request; it is answered on the next tween step of the engine loop.</summary>
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            if (operation != null) throw new InvalidOperationException("UnityWebRequest has already been sent; its request cannot be reused");
-            operation = new UnityWebRequestAsyncOperation();
             Pending.Add(this);
             return operation;
         }
@@ -89,15 +73,14 @@ namespace UnityEngine.Networking
         {
             if (response == null)
             {
-                result = Result.ConnectionError;
+                isNetworkError = true;
                 error = "Cannot resolve destination host";
             }
             else
             {
-                responseCode = response.Code;
                 downloadHandler.text = response.Text ?? "";
-                result = response.Code >= 400 ? Result.ProtocolError : Result.Success;
-                if (result == Result.ProtocolError) error = $"HTTP/1.1 {response.Code} {Reason(response.Code)}";
+                isHttpError = response.Code >= 400;
+                if (isHttpError) error = $"HTTP/1.1 {response.Code} {Reason(response.Code)}";
             }
             operation.Complete();
         }

@@ -2,7 +2,6 @@
 // in-process through the StandInWeb router. The protocol is the project's own (see Valsara.Save.SaveStorageAndCloud):
 // form fields apiKey, key, and data (upload; optional code joins an earlier upload) or code (download).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 
@@ -18,10 +17,10 @@ namespace UnityEngine.Networking
         public const string Host = "saves.example";
 
         /// <summary>The key the project's SaveManager.SERVER_API_KEY sends.</summary>
-        public const string ApiKey = "YOUR_API_KEY";
+        private const string ApiKey = "YOUR_API_KEY";
 
         /// <summary>Folder of the stored data: one sub-folder per code, one file per store key.</summary>
-        public static string Folder { get; private set; }
+        private static string Folder;
 
         /// <summary>
         /// Registers the server. dataDir is the app's data directory; the server keeps its folder
@@ -37,7 +36,7 @@ namespace UnityEngine.Networking
 
         private static StandInResponse Serve(StandInRequest request)
         {
-            var fields = request.Fields ?? new Dictionary<string, string>();
+            var fields = request.Fields;
             fields.TryGetValue("apiKey", out var apiKey);
             fields.TryGetValue("key", out var key);
             fields.TryGetValue("code", out var code);

@@ -1,6 +1,5 @@
 // Stand-in for the Slack Web API server (https://slack.com/api/...) that Feedbacker posts to:
 // chat.postMessage and files.upload, reached in-process through the StandInWeb router.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -33,7 +32,7 @@ namespace UnityEngine.Networking
             else if (method == "files.upload") channelField = "channels";
             else return Answer(404, "unknown_method");
 
-            var fields = request.Fields ?? new Dictionary<string, string>();
+            var fields = request.Fields;
             if (!fields.TryGetValue("token", out var token) || string.IsNullOrEmpty(token))
             {
                 return Answer(400, "not_authed");
@@ -49,12 +48,9 @@ namespace UnityEngine.Networking
             {
                 log += "\n  " + f.Key + ": " + f.Value;
             }
-            if (request.Files != null)
+            foreach (var f in request.Files.Values)
             {
-                foreach (var f in request.Files.Values)
-                {
-                    log += "\n  " + f.Name + " (file): " + f.FileName + ", " + f.MimeType + ", " + (f.Data?.Length ?? 0) + " bytes";
-                }
+                log += "\n  " + f.Name + " (file): " + f.FileName + ", " + f.MimeType + ", " + f.Data.Length + " bytes";
             }
             Debug.Log(log);
             return new StandInResponse { Code = 200, Text = "{\"ok\":true}" };

@@ -6,12 +6,10 @@ namespace UnityEngine.UI
     /// <summary>A clickable UI button.</summary>
     public class Button : Selectable
     {
-        /// <summary>The event type of onClick.</summary>
         public class ButtonClickedEvent : UnityEvent
         {
         }
 
-        /// <summary>Listeners called when the button is clicked.</summary>
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
         /// <summary>Presses the button as a tap would: invokes onClick only when active, enabled and interactable.</summary>

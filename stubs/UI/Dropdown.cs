@@ -9,24 +9,12 @@ namespace UnityEngine.UI
     {
         private int chosen;
 
-        /// <summary>One choice of the list.</summary>
         [Serializable]
         public class OptionData
         {
-            /// <summary>The label of the choice.</summary>
             public string text;
-
-            public OptionData()
-            {
-            }
-
-            public OptionData(string text)
-            {
-                this.text = text;
-            }
         }
 
-        /// <summary>The choices, in order.</summary>
         public List<OptionData> options { get; set; } = new List<OptionData>();
 
         /// <summary>Index of the chosen option, clamped to the list.</summary>

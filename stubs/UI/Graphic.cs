@@ -4,7 +4,6 @@ namespace UnityEngine.UI
     /// <summary>A UI element that a renderer would draw, tinted by color.</summary>
     public abstract class Graphic : MonoBehaviour
     {
-        /// <summary>Tint; white by default.</summary>
         public Color color { get; set; } = Color.white;
 
         /// <summary>The colour as the host's `show` prints it, empty for plain white.</summary>

@@ -4,7 +4,6 @@ namespace UnityEngine.UI
     /// <summary>A UI picture.</summary>
     public class Image : Graphic
     {
-        /// <summary>The sprite shown; null shows a plain coloured box.</summary>
         public Sprite sprite { get; set; }
 
         public override string StandInDescribe() =>

@@ -8,15 +8,13 @@ namespace UnityEngine.UI
     {
         private string value = "";
 
-        /// <summary>The event type of onValueChanged.</summary>
         public class OnChangeEvent : UnityEvent<string>
         {
         }
 
-        /// <summary>Raised with the new text whenever text changes.</summary>
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
 
-        /// <summary>The Text that displays the typed text (kept in step with text).</summary>
+        /// <summary>Displays the typed text (kept in step with text).</summary>
         public Text textComponent { get; set; }
 
         /// <summary>The typed text; setting a different value raises onValueChanged, as in Unity.</summary>

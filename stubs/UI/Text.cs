@@ -4,7 +4,6 @@ namespace UnityEngine.UI
     /// <summary>A UI label.</summary>
     public class Text : Graphic
     {
-        /// <summary>The string shown.</summary>
         public string text { get; set; } = "";
 
         public override string StandInDescribe() =>

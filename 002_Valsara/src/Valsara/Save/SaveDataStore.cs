@@ -1,9 +1,3 @@
-// ES3File members called here (the Easy Save stand-in in stubs/EasySave implements exactly these;
-// also /work/coord/ES3FILE_API.md):
-//   new ES3File(string path, bool usePlayerPrefs)  reads a PlayerPrefs key, or a file under persistentDataPath
-//   void Save<T>(string key, T value); T Load<T>(string key, T defaultValue); bool KeyExists(string key)
-//   void Clear(); void Sync()                      Sync writes the whole content back to where it was read
-//   string LoadRawString(); void SaveRaw(string)   the whole content as text (cloud transfer); SaveRaw throws on bad text
 using System;
 
 namespace Valsara.Save
@@ -61,7 +55,7 @@ namespace Valsara.Save
         /// </summary>
         public void Load()
         {
-            Data = File.KeyExists(DataKey) ? File.Load(DataKey, new T()) : new T();
+            Data = File.Load(DataKey, new T());
             (Data as ISaveDataLoadedHandler)?.Loaded();
             OnLoaded();
         }

@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Valsara.Mediation.Common
 {
     /// <summary>
-    /// Base of the ad clients whose loads a screen follows. It keeps the loaders that were added,
-    /// each once, and runs their StartLoading or EndLoading when the subclass reports a load.
+    /// Base of the ad clients whose loads a screen follows. It keeps the loaders that were added and
+    /// runs their StartLoading or EndLoading when the subclass reports a load.
     /// </summary>
     public abstract class NeedLoadingAdsBase : MonoBehaviour
     {
@@ -15,10 +15,7 @@ namespace Valsara.Mediation.Common
 
         public void AddLoader(LoadingExecutorActions actions)
         {
-            if (actions != null && !loaders.Contains(actions))
-            {
-                loaders.Add(actions);
-            }
+            loaders.Add(actions);
         }
 
         public void RemoveLoader(LoadingExecutorActions actions)
@@ -28,8 +25,7 @@ namespace Valsara.Mediation.Common
 
         protected void StartLoading()
         {
-            // A copy, so a loader may remove itself from inside its callback.
-            foreach (var loader in loaders.ToArray())
+            foreach (var loader in loaders)
             {
                 loader.StartLoading?.Invoke();
             }
@@ -37,7 +33,7 @@ namespace Valsara.Mediation.Common
 
         protected void EndLoading()
         {
-            foreach (var loader in loaders.ToArray())
+            foreach (var loader in loaders)
             {
                 loader.EndLoading?.Invoke();
             }

@@ -14,8 +14,6 @@ namespace com.norriria.gameworks
 
 		public void OnSingletonInit ()
 		{
-			if (adTemplate != null) return;
-
 			adTemplate = new GameworksAdClient();
 			adTemplate.Init();
 			adTemplate.RequestReward();
@@ -28,8 +26,6 @@ namespace com.norriria.gameworks
 		/// </summary>
 		public void ShowVideo (Action onRewarded, Action onClosed)
 		{
-			OnSingletonInit();
-
 			if (!adTemplate.IsVideoAdAvaliable())
 			{
 				Debug.Log("[GameAdManager] No video is ready.");

@@ -1,9 +1,0 @@
-// Stand-in for the UnityEngine.Rendering namespace: the game imports it but uses nothing from it. A
-// namespace exists in an assembly only through a type, hence the empty marker class.
-namespace UnityEngine.Rendering
-{
-    /// <summary>Keeps the namespace in the assembly.</summary>
-    internal static class StandInNamespace
-    {
-    }
-}
