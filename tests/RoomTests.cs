@@ -115,10 +115,11 @@ namespace Valsara.Tests
             var item = PlayItemAt(1);
             Assert.True(TickUntil(() => item.HasChara, 1f));
             var chara = Spawner.Charas.Single(c => c.CurrentItem == item);
-            Assert.Equal(Chara.State.GoItemPos, chara.CurrentState);
 
-            // The chara walks up and plays on the item's renderer, its own sprite hidden.
+            // The chara walks up (one placed next to the item may already be there) and plays on the
+            // item's renderer, standing on it, its own sprite hidden.
             Assert.True(TickUntil(() => chara.CurrentState == Chara.State.Play, 20f));
+            Near(item.GetPos() + new Vector3(0, 0.1f), chara.transform.position);
             Assert.False(chara.CharaRender.gameObject.activeSelf);
             Assert.StartsWith("CharaID" + chara.CharaID + "_play", item.Renderer.sprite.name);
 
@@ -142,9 +143,9 @@ namespace Valsara.Tests
         public void AFirstRareCharaShowsItsBalloonAndLeavesIfStillReadyAfterTwentySeconds()
         {
             StartFromSave(new[] { 1, 1, 1 }, new[] { 1, 2, 3 });
-            ReaChara rare = null;
-            Assert.True(TickUntil(() => (rare = UnityEngine.Object.FindObjectOfType<ReaChara>()) != null, 300f));
-            Assert.Contains("new_chara", Commands.Show());
+            // Its SE is queued when it spawns and starts on the first free SE source, one queued SE a frame.
+            Assert.True(TickUntil(() => Commands.Show().Contains("new_chara"), 300f));
+            var rare = UnityEngine.Object.FindObjectOfType<ReaChara>();
             Assert.Contains(User.Charas, c => c.Id == rare.CharaID);
             Assert.NotNull(rare.transform.Find("NewCharaBalloon(Clone)"));
 

@@ -3,7 +3,10 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static readonly System.Random generator = new System.Random();
+        private static System.Random generator = new System.Random();
+
+        /// <summary>Restarts the sequence from <paramref name="seed"/>, so the same calls give the same numbers.</summary>
+        public static void InitState(int seed) => generator = new System.Random(seed);
 
         /// <summary>Uniform in [0, 1], both ends included.</summary>
         public static float value => generator.Next(0x1000001) / (float)0x1000000;
