@@ -17,8 +17,10 @@ namespace Valsara.Tests
 
         protected string DataDir => Path.Combine(RunDir, "data");
 
-        /// <summary>Builds <paramref name="scene"/> on a clean engine with this test's data directory.</summary>
-        /// <summary>The random sequence is seeded so that every run of a test sees the same game.</summary>
+        /// <summary>
+        /// Builds <paramref name="scene"/> on a clean engine with this test's data directory. The random sequence is
+        /// seeded so that every run of a test sees the same game.
+        /// </summary>
         protected void Start(string scene, int width = 1080, int height = 1920)
         {
             UnityEngine.Random.InitState(1);
