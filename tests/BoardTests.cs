@@ -204,7 +204,8 @@ namespace Valsara.Tests
         [Fact]
         public void BuyingChargesAndDropsABoxIntoTheFirstEmptySlot()
         {
-            StartFromSave(1, new[] { 2, 0, 0, 0, 0, 0 }, u =>
+            // 13 slots (layout scale 0.9), the last seven taken.
+            StartFromSave(1, new[] { 2, 0, 0, 0, 0, 0, 3, 3, 3, 3, 3, 3, 3 }, u =>
             {
                 u.Coin = 1000;
                 u.ShopItems.ForEach(s => s.Unlocked = s.Id <= 4);
@@ -223,6 +224,7 @@ namespace Valsara.Tests
             Assert.Equal(1, IdAt(2));
             Assert.Equal(Item.ItemState.InBox, ItemAt(2).CurrentState);
             Near(Slot(2).GetPos(), ItemAt(2).GetPos());
+            Assert.Equal(0.9f, ItemAt(2).transform.localScale.x, 3);
 
             User.Coin = 0;
             Progress.BuyItem(1, null);

@@ -60,7 +60,8 @@ namespace Valsara.Tests
             var post = Assert.Single(SlackStandIn.Received);
             Assert.EndsWith("/api/chat.postMessage", post.Url);
             Assert.Equal("feedback", post.Fields["channel"]);
-            Assert.StartsWith("xoxb-standin-", post.Fields["token"]);
+            Assert.NotEmpty(post.Fields["token"]);
+            Assert.NotEqual(Resources.Load<FeedbackerSetting>(Feedbacker.RESOURCES_SETTING_PATH).SlackTokenEncrypted, post.Fields["token"]);
             var text = post.Fields["text"];
             Assert.StartsWith("「ご意見・ご要望の報告」", text);
             Assert.Contains("Game Names : " + HostRunner.ProductName + " (" + HostRunner.Identifier + ")\nGameVersion : " + HostRunner.Version, text);

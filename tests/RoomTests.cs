@@ -251,6 +251,16 @@ namespace Valsara.Tests
             Commands.Tick(0.2f);
             Assert.Equal(5, Progress.UserNotCollectedCoin);
 
+            // A chara spawned during the boost walks in at x2 from its first step (x1 is at most 1/3 unit a second).
+            var present = Spawner.Charas.ToList();
+            Assert.True(TickUntil(() => Spawner.Charas.Except(present).Any(), 3f));
+            var chara = Spawner.Charas.Except(present).First();
+            Commands.Tick();
+            Vector2 from = chara.transform.position;
+            Commands.Tick(0.25f);
+            Assert.Equal(Chara.State.Ready, chara.CurrentState);
+            Assert.InRange(((Vector2)chara.transform.position - from).magnitude / 0.25f, 0.6f, 0.67f);
+
             // A click during the boost does nothing; the countdown shows mm:ss.
             float left = User.AdsData.SpeedUpLeftTime;
             Commands.Click("Canvas/SpeedUp/Button");

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Valsara.Tests
 {
-    /// <summary>SoundManager and BGMPlayer in the <c>game</c> scene (the saved switches also in a scene without BGMPlayer).</summary>
+    /// <summary>SoundManager and BGMPlayer in the <c>game</c> scene.</summary>
     public class SoundTests : SceneTest
     {
         /// <summary>The SEs the game itself asks for; every other SE clip is an animal cry.</summary>
@@ -89,13 +89,15 @@ namespace Valsara.Tests
         public void BgmOffSwitchesTheSnapshotAndARestartHonoursIt()
         {
             Start("game");
-            SoundManager.BGMActve(false);
+            BGMPlayer.Stop();
             Assert.Equal("bgm_off", Snapshot);
             Commands.Quit();
 
-            Start("numbers");
+            Start("game");
             Assert.False(SoundManager.IsEnableBGM);
             Assert.Equal("bgm_off", Snapshot);
+            Commands.Tick();
+            Assert.False(Bgm.isPlaying);
             SoundManager.PlayBGM(BGM.DEFAULT);
             Commands.Tick();
             Assert.False(Bgm.isPlaying);

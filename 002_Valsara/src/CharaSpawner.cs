@@ -150,10 +150,10 @@ public class CharaSpawner : MonoBehaviour {
 		createdChara.transform.position = GetStartPos(createdChara.CharaRender);
 		createdChara.SetChara(charaID , charaID > 1 && isNew , charaMoveArea);
 		createdChara.OnDestroyChara += CharaDestroyed;
+		SpeedUpManager.AddSpeedUpContent(createdChara);
 		createdChara.StartAutoMove(0);
 
 		
-		SpeedUpManager.AddSpeedUpContent(createdChara);
 
 		Charas.Add(createdChara);
 		return createdChara;

@@ -49,7 +49,10 @@ public class GameSceneController : MonoBehaviour
             WelcomeGameDialog.CreateAndShow(welcomeCoin, CoinSpawner.Spawn);
         }
 
-        BGMPlayer.Play();
+        if (SoundManager.IsEnableBGM)
+        {
+            BGMPlayer.Play();
+        }
     }
 
     /// <summary>

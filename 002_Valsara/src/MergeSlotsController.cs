@@ -83,6 +83,7 @@ public class MergeSlotsController : MonoBehaviour
     {
         Item item = ItemProvider.BuyItem(itemId);
         MergeSlot slot = GetSlotById(mergeSlotId).GetComponent<MergeSlot>();
+        item.ChangeScale(Layout.Scale);
         slot.SetItem(item);
         Vector3 pos = slot.GetPos();
         // The bought item falls into its slot from half a unit above it.

@@ -7,7 +7,7 @@ namespace UnityEngine.Networking
 {
     /// <summary>
     /// Answers slack.com's chat.postMessage and files.upload: a request with a token and a channel
-    /// is stored in Received, printed and answered {"ok":true}; without either it answers HTTP 400
+    /// is stored in Received, printed (the token's value never) and answered {"ok":true}; without either it answers HTTP 400
     /// with {"ok":false,...}. Any other method answers 404.
     /// </summary>
     public static class SlackStandIn
@@ -46,7 +46,7 @@ namespace UnityEngine.Networking
             var log = "[Slack] " + method + " received";
             foreach (var f in fields)
             {
-                log += "\n  " + f.Key + ": " + f.Value;
+                log += "\n  " + f.Key + ": " + (f.Key == "token" ? "(received)" : f.Value);
             }
             foreach (var f in request.Files.Values)
             {
