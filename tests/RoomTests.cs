@@ -253,8 +253,8 @@ namespace Valsara.Tests
 
             // A chara spawned during the boost walks in at x2 from its first step (x1 is at most 1/3 unit a second).
             var present = Spawner.Charas.ToList();
-            Assert.True(TickUntil(() => Spawner.Charas.Except(present).Any(), 3f));
-            var chara = Spawner.Charas.Except(present).First();
+            Chara chara = null;
+            Assert.True(TickUntil(() => (chara = Spawner.Charas.Except(present).FirstOrDefault()) != null, 3f));
             Commands.Tick();
             Vector2 from = chara.transform.position;
             Commands.Tick(0.25f);

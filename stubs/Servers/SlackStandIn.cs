@@ -7,8 +7,8 @@ namespace UnityEngine.Networking
 {
     /// <summary>
     /// Answers slack.com's chat.postMessage and files.upload: a request with a token and a channel
-    /// is stored in Received, printed (the token's value never) and answered {"ok":true}; without either it answers HTTP 400
-    /// with {"ok":false,...}. Any other method answers 404.
+    /// is stored in Received, printed (the token's value never) and answered {"ok":true}; without either
+    /// it answers HTTP 400 with {"ok":false,...}. Any other method answers 404.
     /// </summary>
     public static class SlackStandIn
     {
