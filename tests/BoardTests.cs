@@ -243,6 +243,15 @@ namespace Valsara.Tests
             Assert.Null(StandInLoop.Find("Canvas/PresentDialog"));
             Progress.BuyItem(1, null);
             Assert.Equal(BuyItemFailType.SlotsIsFull, fails.Last());
+
+            // A board that is gone no longer takes the save's purchases.
+            Saved(1).ItemData = null;
+            UnityEngine.Object.Destroy(Merge.gameObject);
+            Commands.Tick();
+            int items = UnityEngine.Object.FindObjectsOfType<Item>().Length;
+            Progress.BuyItem(1, null);
+            Commands.Tick(1f);
+            Assert.Equal(items, UnityEngine.Object.FindObjectsOfType<Item>().Length);
         }
 
         #endregion

@@ -97,6 +97,17 @@ namespace Valsara.Tests
 
             Send("No new errors");
             Assert.Equal(3, SlackStandIn.Received.Count);
+
+            // Errors logged on several threads at once are all kept.
+            Application.logMessageReceived -= OnLog;
+            var workers = Enumerable.Range(0, 4).Select(_ => new System.Threading.Thread(() =>
+            {
+                for (int i = 0; i < 50; i++) Debug.LogError("Worker error");
+            })).ToList();
+            workers.ForEach(w => w.Start());
+            workers.ForEach(w => w.Join());
+            Send("Threads");
+            Assert.Equal(200, System.Text.RegularExpressions.Regex.Matches(SlackStandIn.Received[4].Fields["content"], @"\[Error\] Worker error").Count);
         }
 
         [Fact]

@@ -47,6 +47,27 @@ namespace Valsara.Tests
             Assert.False(banner.activeSelf);
         }
 
+        [Fact]
+        public void VideoThatCannotLoadTurnsToTheFallbackAfterTwentySeconds()
+        {
+            Start("mediation");
+            var video = ValsaraMediation.RewardBasedVideo;
+            var fallback = (Valsara.Mediation.Common.ICantLoadAdsDelegate)video;
+            int cant = 0, opened = 0;
+            fallback.OnCantLoadAds += () => cant++;
+            video.OnAdOpening += () => opened++;
+            Commands.Tick(19f);
+            Assert.Equal(0, cant);
+            Commands.Tick(1.5f);
+            Assert.Equal(1, cant);
+
+            ValsaraReward reward = null;
+            video.ShowRewardBasedVideoAd(r => reward = r);
+            Assert.Equal(1, opened);
+            fallback.RewordedForCantLoadAds();
+            Assert.Equal("Reward", reward.Type);
+        }
+
         [Theory]
         [InlineData("Inter", "ShowInterAds")]
         [InlineData("Video", "ShowVideoAds")]

@@ -80,6 +80,8 @@ namespace Valsara.Tests
         public void DroppingAMergeItemOnAPlaySlotPlacesItInTheRoom()
         {
             StartFromSave(new[] { 1, 0, 0 });
+            // The room's depth is taken at its zPoint, its top edge, so it is drawn behind all it holds.
+            Assert.Equal(0.05f, StandInLoop.Find("Room").transform.position.z, 3);
             Commands.Tick(25f);
             Assert.Equal(12, Spawner.Charas.Count);
             var mergeItem = MergeSlot(1).GetData().Item;
@@ -147,7 +149,16 @@ namespace Valsara.Tests
             Assert.True(TickUntil(() => Commands.Show().Contains("new_chara"), 300f));
             var rare = UnityEngine.Object.FindObjectOfType<ReaChara>();
             Assert.Contains(User.Charas, c => c.Id == rare.CharaID);
-            Assert.NotNull(rare.transform.Find("NewCharaBalloon(Clone)"));
+            var balloon = rare.transform.Find("NewCharaBalloon(Clone)");
+            Assert.NotNull(balloon);
+            // Set again, the balloon bobs from the same height each time.
+            float SetAgain()
+            {
+                balloon.GetComponent<NewCharaBalloon>().SetChara(rare, rare.transform);
+                Commands.Tick();
+                return balloon.Find("Balloon").localPosition.y;
+            }
+            Assert.Equal(SetAgain(), SetAgain(), 3);
 
             // With every item thrown back, nothing draws it away.
             for (int i = 1; i <= 3; i++) Tap(PlayItemAt(i).GetPos());
@@ -305,6 +316,36 @@ namespace Valsara.Tests
         #endregion
 
         #region Rules
+
+        [Fact]
+        public void APlayAnimeRunsItsWholeTimeAgainWhenReplayed()
+        {
+            var renderer = new GameObject("Renderer").AddComponent<SpriteRenderer>();
+            int ends = 0;
+            var anime = new CharaFlipPlayAnime(new CharaFlipPlayAnimeData
+            {
+                Renderer = renderer,
+                Sprites = new[] { Resources.Load<Sprite>("Board/slot"), Resources.Load<Sprite>("Board/slot_focus") },
+                Speed = 0.1f,
+                AnimeTime = 1f,
+                EndAnimeAction = () => ends++,
+            });
+            int Frames()
+            {
+                int frames = 0, end = ends;
+                anime.Play();
+                for (; ends == end && frames < 1000; frames++) anime.Update();
+                return frames;
+            }
+            Assert.Equal(Frames(), Frames());
+
+            // Stopped halfway, a new Play draws a frame at once.
+            anime.Play();
+            anime.Update();
+            anime.Stop();
+            anime.Play();
+            Assert.NotNull(renderer.sprite);
+        }
 
         [Fact]
         public void SpawnerAddsACharaEveryTwoSecondsUpToTwelvePlusPlacedItems()

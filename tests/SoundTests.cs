@@ -102,8 +102,11 @@ namespace Valsara.Tests
             Commands.Tick();
             Assert.False(Bgm.isPlaying);
 
+            // Turning BGM on plays the track that was asked for while it was off.
             SoundManager.BGMActve(true);
             Assert.Equal("all", Snapshot);
+            Assert.True(Bgm.isPlaying);
+            Assert.Equal(BGM.DEFAULT, Bgm.clip.name);
         }
 
         [Fact]

@@ -111,7 +111,7 @@ public class AutoLayoutSlotTestController : MonoBehaviour
     void parseMatrix()
     {
         var matrixStg = matrixInput.text.Split(',');
-        matrix = new int[col, row];
+        matrix = new int[Mathf.Max(col, 0), Mathf.Max(row, 0)];
         for (var y = 0; y < col; y++)
         {
             for (var x = 0; x < row; x++)

@@ -167,8 +167,12 @@ public class CharaFlipPlayAnime : ICharaFlipAnime
 
     private void Completed()
     {
-        // Restores the sprite captured in SetData, then runs EndAnimeAction if one is set.
+        // Restores the sprite captured in SetData, then runs EndAnimeAction if one is set. The
+        // timers are cleared, so a later Play starts a full new run.
         CurrentState = CharaFlipAnimeState.Compelted;
+        CurrentAnimeDuration = 0.0f;
+        CurrentAnimeTime = 0.0f;
+        IsEndNextLoopLast = false;
 
         if(Data.Renderer != null)
         {

@@ -51,6 +51,10 @@ public sealed class Feedbacker : MonoBehaviour
     public bool IsSending { get; private set; }
     public bool IsOpen { get; private set; }
     private string logStg = null;
+    // HandleLog can run on any thread: the log is changed only under this lock, and the scene is
+    // read only on the main thread.
+    private readonly object logLock = new object();
+    private System.Threading.Thread mainThread;
     private bool sendedFeedback = false;
     private string cloudBuildInfo = null;
     public List<IFeedbackerHandler> feedbackerHandlers = new List<IFeedbackerHandler>();
@@ -76,6 +80,7 @@ public sealed class Feedbacker : MonoBehaviour
 
         // Holds the channel, the encrypted token and its password, all read by SendToSlack.
         this.setting = Resources.Load<FeedbackerSetting>(RESOURCES_SETTING_PATH);
+        this.mainThread = System.Threading.Thread.CurrentThread;
     }
 
     private void Start()
@@ -212,7 +217,7 @@ public sealed class Feedbacker : MonoBehaviour
             {
                 report = "送信完了しました。\nお問い合わせありがとうございます。";
                 sendedFeedback = true;
-                this.logStg = string.Empty;
+                lock (logLock) { this.logStg = string.Empty; }
                 if (screenShotIcon.sprite != null)
                 {
                     var spr = screenShotIcon.sprite;
@@ -277,8 +282,9 @@ public sealed class Feedbacker : MonoBehaviour
         // successful send clears it.
         if (type == LogType.Exception || type == LogType.Assert || type == LogType.Error)
         {
-            string stg = $"[{System.DateTime.Now.ToString("yyyy.MM.dd HH:mm")}] Scene : {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}\n[{type}] {condition}\n{stackTrace}\n";
-            logStg += stg;
+            var scene = System.Threading.Thread.CurrentThread == mainThread ? UnityEngine.SceneManagement.SceneManager.GetActiveScene().name : "(other thread)";
+            string stg = $"[{System.DateTime.Now.ToString("yyyy.MM.dd HH:mm")}] Scene : {scene}\n[{type}] {condition}\n{stackTrace}\n";
+            lock (logLock) { logStg += stg; }
         }
     }
 

@@ -55,7 +55,7 @@ public sealed class GameMasterData : MonoBehaviour
 
     void OnDestroy()
     {
-        if (instance != this)
+        if (instance == this)
         {
             instance = null;
         }

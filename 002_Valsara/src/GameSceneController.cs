@@ -41,7 +41,7 @@ public class GameSceneController : MonoBehaviour
         PlaySlotsController.OnAddCoin += CoinSpawner.Spawn;
 
         ProgressDataManager progress = SaveManager.GameData.ProgressData;
-        progress.OnUpdateLevel += isReleased => LevelUpDialog.CreateAndShow(isReleased, null);
+        progress.OnUpdateLevel += OnUpdateLevel;
 
         long welcomeCoin = progress.WelcomeGetCoin(SaveManager.AppData.ReOpenAppTimeElapsed);
         if (welcomeCoin > 0)
@@ -53,6 +53,17 @@ public class GameSceneController : MonoBehaviour
         {
             BGMPlayer.Play();
         }
+    }
+
+    private void OnDestroy()
+    {
+        // The save data outlives the scene, so it must not keep a handler of this one.
+        SaveManager.GameData.ProgressData.OnUpdateLevel -= OnUpdateLevel;
+    }
+
+    private void OnUpdateLevel(bool isReleased)
+    {
+        LevelUpDialog.CreateAndShow(isReleased, null);
     }
 
     /// <summary>

@@ -53,6 +53,13 @@ public class MergeSlotsController : MonoBehaviour
         SaveManager.GameData.ProgressData.OnDiscoveredNewItem += OnDiscoveredNewItem;
         SaveManager.GameData.ProgressData.OnBuyItemSuccess += OnBuyItemSuccess;
     }
+    private void OnDestroy()
+    {
+        // The save data outlives this board, so its events must not keep calling into it.
+        SaveManager.GameData.ProgressData.OnUpdateMergeSots -= OnUpdateSlots;
+        SaveManager.GameData.ProgressData.OnDiscoveredNewItem -= OnDiscoveredNewItem;
+        SaveManager.GameData.ProgressData.OnBuyItemSuccess -= OnBuyItemSuccess;
+    }
     private void RestoreItem()
     {
         foreach(var data in SaveManager.GameData.ProgressData.UserMergeSlots)

@@ -8,11 +8,14 @@ public class NewCharaBalloon : MonoBehaviour
 	[SerializeField] private float duration;
 
 	Tween Sequence;
+	Vector3 SpriteLocalPos;
 
 	public void SetChara(Chara chara, Transform parent)
 	{
-		// Killing the old loop keeps repeated SetChara calls from stacking bob tweens.
-		if(Sequence != null) { Sequence.Kill();}
+		// Killing the old loop and putting the sprite back where the first call found it keeps
+		// repeated SetChara calls from stacking bob tweens and raises.
+		if(Sequence != null) { Sequence.Kill(); SpriteRenderer.transform.localPosition = SpriteLocalPos; }
+		SpriteLocalPos = SpriteRenderer.transform.localPosition;
 
 		transform.parent = parent;
 		transform.position = chara.transform.position;

@@ -14,6 +14,7 @@ public sealed class Room : MonoBehaviour
         pos.z = GameDefine.ConvertToStagePos(this.zPoint.position).z;
 
         GameDefine.CovertToStagePosAndSet(this.transform);
+        this.transform.position = pos;
     }
 
     /// <summary>

@@ -35,8 +35,9 @@ public sealed class SampleRewardBasedVideoClient : NeedLoadingAdsBase, IRewardBa
     }
 
     /// <summary>
-    /// IsLoaded is always false here. Loading starts and ends at once, IsNowLoading ends false, and
-    /// both the loaded and failed events fire.
+    /// IsLoaded is always false here. The loaders are told at once that loading ended and both the
+    /// loaded and failed events fire, but IsNowLoading stays set, so Update switches to the
+    /// can't-load flow after ADS_LOAD_TIME_OUT.
     /// </summary>
     public void LoadAd()
     {
@@ -45,7 +46,6 @@ public sealed class SampleRewardBasedVideoClient : NeedLoadingAdsBase, IRewardBa
             StartLoading();
             IsNowLoading = true;
             EndLoading();
-            IsNowLoading = false;
             IsCantLoadVideo = false;
             OnAdLoaded();
             OnAdFailedToLoad();

@@ -233,8 +233,10 @@ public class SoundManager : MonoBehaviour
     private void playBgm(string name, bool isLoop = true)
     {
         if (this.BgmSource == null) SetUpAudioSouces();
+        // While BGM is off the name is kept, so turning BGM on plays the track asked for last.
+        if (!this.IsEnableBgm) this.CurrentBgm = name;
         // A request for the BGM that is already loaded does not restart it.
-        if (this.BgmSource.clip != null && name == this.CurrentBgm) return;
+        if (this.BgmSource.clip != null && name == this.BgmSource.clip.name) return;
 
         var souce = this.GetBgm(name);
         // Returns early when BGM is off, the name is empty or the name is unknown. In those cases

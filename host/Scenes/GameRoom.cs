@@ -31,7 +31,8 @@ namespace Valsara.Host
 
             var room = SceneKit.Obj("Room", null, 0, 2.5f);
             var floor = SceneKit.Add<SpriteRenderer>(SceneKit.Obj("Floor", room), ("sprite", SceneKit.Load<Sprite>("Room/floor")));
-            SceneKit.Add<Room>(room, ("zPoint", SceneKit.Obj("ZPoint", room).transform), ("renders", new[] { floor }));
+            // The zPoint at the room's top edge gives the room the depth of its back wall.
+            SceneKit.Add<Room>(room, ("zPoint", SceneKit.Obj("ZPoint", room, 0, 2.5f).transform), ("renders", new[] { floor }));
 
             var moveArea = SceneKit.Obj("CharaMoveArea");
             var area = SceneKit.Add<CharaMoveArea>(moveArea, ("offsetTop", 1f));

@@ -16,6 +16,7 @@ namespace UnityEngine
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+        public static int Max(int a, int b) => Math.Max(a, b);
 
         /// <summary>1 for zero or positive, -1 for negative.</summary>
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
