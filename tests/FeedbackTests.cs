@@ -108,6 +108,16 @@ namespace Valsara.Tests
             workers.ForEach(w => w.Join());
             Send("Threads");
             Assert.Equal(200, System.Text.RegularExpressions.Regex.Matches(SlackStandIn.Received[4].Fields["content"], @"\[Error\] Worker error").Count);
+
+            // An error logged while a log file is on its way goes with the next report.
+            Debug.LogError("Early error");
+            Commands.Type(Content + "/InputField", "Late");
+            Commands.Click(Content + "/SendBtn");
+            while (SlackStandIn.Received.Count < 7) Commands.Tick();
+            Debug.LogError("Late error");
+            Commands.Tick(0.5f);
+            Send("After");
+            Assert.Contains("[Error] Late error", SlackStandIn.Received.Last().Fields["content"]);
         }
 
         [Fact]

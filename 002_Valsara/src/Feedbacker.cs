@@ -55,6 +55,8 @@ public sealed class Feedbacker : MonoBehaviour
     // read only on the main thread.
     private readonly object logLock = new object();
     private System.Threading.Thread mainThread;
+    // How much of the log the running send has uploaded; success clears only that much.
+    private int sentLogLength = 0;
     private bool sendedFeedback = false;
     private string cloudBuildInfo = null;
     public List<IFeedbackerHandler> feedbackerHandlers = new List<IFeedbackerHandler>();
@@ -208,8 +210,8 @@ public sealed class Feedbacker : MonoBehaviour
         sendingParent.SetActive(true);
         closeBtn.gameObject.SetActive(false);
         logTxt.text = "送信中です。\nアプリを閉じずそのままお待ちください。";
-        // Success clears the log, screenshot, category and text. Failure keeps them so the player
-        // can retry.
+        // Success clears the sent log, screenshot, category and text. Failure keeps them so the
+        // player can retry.
         StartCoroutine(SendToSlack(message, (success, msg) =>
         {
             var report = string.Empty;
@@ -217,7 +219,7 @@ public sealed class Feedbacker : MonoBehaviour
             {
                 report = "送信完了しました。\nお問い合わせありがとうございます。";
                 sendedFeedback = true;
-                lock (logLock) { this.logStg = string.Empty; }
+                lock (logLock) { this.logStg = this.logStg?.Substring(this.sentLogLength); }
                 if (screenShotIcon.sprite != null)
                 {
                     var spr = screenShotIcon.sprite;
@@ -279,7 +281,7 @@ public sealed class Feedbacker : MonoBehaviour
     private void HandleLog(string condition, string stackTrace, LogType type)
     {
         // Only errors, asserts and exceptions are kept. The string grows with each one until a
-        // successful send clears it.
+        // successful send clears what it uploaded.
         if (type == LogType.Exception || type == LogType.Assert || type == LogType.Error)
         {
             var scene = System.Threading.Thread.CurrentThread == mainThread ? UnityEngine.SceneManagement.SceneManager.GetActiveScene().name : "(other thread)";
@@ -291,6 +293,7 @@ public sealed class Feedbacker : MonoBehaviour
     private IEnumerator SendToSlack(string message, Action<bool, string> callBack)
     {
         this.IsSending = true;
+        this.sentLogLength = 0;
         byte[] srcData = null;
         // PNG bytes are taken before any yield. A null srcData selects the text-only endpoint
         // below.
@@ -367,7 +370,9 @@ public sealed class Feedbacker : MonoBehaviour
                 form2.AddField("token", token);
                 form2.AddField("channels", setting.SlackChannel);
                 form2.AddField("title", "ErrorLog_" + Application.productName + "_" + Application.identifier + "_" + this.UserID + ".txt");
-                form2.AddField("content", logStg);
+                var sentLog = logStg;
+                this.sentLogLength = sentLog.Length;
+                form2.AddField("content", sentLog);
                 using (UnityWebRequest request2 = UnityWebRequest.Post("https://slack.com/api/files.upload", form2))
                 {
                     yield return request2.SendWebRequest();
