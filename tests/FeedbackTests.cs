@@ -113,7 +113,8 @@ namespace Valsara.Tests
             Debug.LogError("Early error");
             Commands.Type(Content + "/InputField", "Late");
             Commands.Click(Content + "/SendBtn");
-            while (SlackStandIn.Received.Count < 7) Commands.Tick();
+            for (int i = 0; i < 60 && SlackStandIn.Received.Count < 7; i++) Commands.Tick();
+            Assert.Equal(7, SlackStandIn.Received.Count);
             Debug.LogError("Late error");
             Commands.Tick(0.5f);
             Send("After");
