@@ -149,22 +149,22 @@ public class Chara : MonoBehaviour , ISlotLayoutGroupChangePos , ISlotLayoutGrou
 		Vector2 closestPoint;
 		Vector2 distance = itemBounds.center - charaBounds.center;
 
-		var dalta = Mathf.Atan2(distance.y, distance.x);
+		var angle = Mathf.Atan2(distance.y, distance.x);
 
 		closestPoint.x = (itemBounds.extents.x+ charaBounds.extents.x) * Mathf.Sign(distance.x);
 		closestPoint.y = (itemBounds.extents.y+ charaBounds.extents.y) * Mathf.Sign(distance.y);
 
 		// Both ratios are non-negative. The smaller one decides whether a top/bottom or a side
 		// face is met first.
-		if (closestPoint.y / Mathf.Sin(dalta) < closestPoint.x / Mathf.Cos(dalta))
+		if (closestPoint.y / Mathf.Sin(angle) < closestPoint.x / Mathf.Cos(angle))
 		{
-			var x = closestPoint.y / Mathf.Sin(dalta) * Mathf.Cos(dalta);
+			var x = closestPoint.y / Mathf.Sin(angle) * Mathf.Cos(angle);
 
 			return (Vector2)itemBounds.center - new Vector2(x, closestPoint.y );
 		}
 		else
 		{
-			var y = closestPoint.x / Mathf.Cos(dalta) * Mathf.Sin(dalta);
+			var y = closestPoint.x / Mathf.Cos(angle) * Mathf.Sin(angle);
 
 			return (Vector2)itemBounds.center - new Vector2(closestPoint.x , +y);
 		}
@@ -312,9 +312,7 @@ public class Chara : MonoBehaviour , ISlotLayoutGroupChangePos , ISlotLayoutGrou
 	float GetMoveDuration (Vector3 pos1, Vector3 pos2) {
 		float radius = (pos1 - pos2).magnitude;
 		float DISTANCE = CurrentState == State.GoItemPos? TARGET_DISTANCE_MOVE_TO_ITEM : TARGET_DISTANCE;
-		float duration = TARGET_DURATION * (radius / DISTANCE);
-
-		return duration;
+		return TARGET_DURATION * (radius / DISTANCE);
 	}
  	#endregion
 	#region ISlotLayoutGroupData

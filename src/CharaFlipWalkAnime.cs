@@ -39,7 +39,6 @@ public class CharaFlipWalkAnime : ICharaFlipAnime
         CurrentPos = Transform.position;
         // Starts as DownLeft, showing unflipped down sprites until the transform moves.
         CurrentDirection = Direction.DownLeft;
-        return;
     }
 
     public void UpdateSprites(Sprite[] goDownSprites, Sprite[] goUpSprites)
@@ -64,7 +63,6 @@ public class CharaFlipWalkAnime : ICharaFlipAnime
     public void ChangeSpeed(float speed)
     {
         Speed = speed;
-        return;
     }
 
     public void Update()
@@ -80,14 +78,11 @@ public class CharaFlipWalkAnime : ICharaFlipAnime
                 UpdateSprite();
             }
         }
-
-        return;
     }
 
     public void Pause()
     {
         CurrentState = CharaFlipAnimeState.Pause;
-        return;
     }
 
     public void Stop()
@@ -104,7 +99,6 @@ public class CharaFlipWalkAnime : ICharaFlipAnime
         CurrentAnimeDuration = 0.0f;
         Data.GoUpSprites = null;
         Data.GoDownSprites = null;
-        return;
     }
 
     private void UpdateSprite()
@@ -112,7 +106,6 @@ public class CharaFlipWalkAnime : ICharaFlipAnime
             UpdateIdx();
             ChangeSprite();
             CurrentAnimeDuration = Data.Speed;
-            return;
     }
 
     private void ChangeFlip()
@@ -175,18 +168,18 @@ public class CharaFlipWalkAnime : ICharaFlipAnime
 
         // True when x grew, meaning movement to the right. Equal x counts as left and equal y as
         // down.
-        var leftDiff = CurrentPos.x < Transform.position.x;
+        var rightDiff = CurrentPos.x < Transform.position.x;
         var upDiff = CurrentPos.y < Transform.position.y;
 
-        if (leftDiff && upDiff)
+        if (rightDiff && upDiff)
         {
             return Direction.UpRight;
         }
-        else if (!leftDiff && upDiff)
+        else if (!rightDiff && upDiff)
         {
             return Direction.UpLeft;
         }
-        else if (leftDiff && !upDiff)
+        else if (rightDiff && !upDiff)
         {
             return Direction.DownRight;
         }
@@ -206,6 +199,5 @@ public class CharaFlipWalkAnime : ICharaFlipAnime
         {
             Data.Renderer.sprite = DefaultSprite;
         }
-        return;
     }
 }

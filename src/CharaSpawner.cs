@@ -82,9 +82,9 @@ public class CharaSpawner : MonoBehaviour {
 	/// </summary>
 	public Chara GetCloseDistanceChara (Item item) {
 		float minDist = 0;
-		float minDist2 = 0;
+		float minRareDist = 0;
 		Chara charaTarget = null;
-		Chara charaTarget2 = null;
+		Chara rareCharaTarget = null;
 
 		for(int i = 0;i < Charas.Count;i++)
 		{
@@ -101,17 +101,17 @@ public class CharaSpawner : MonoBehaviour {
 
 				if(Charas[i].CharaID > 1)
 				{
-					if(minDist2 <= 0 || minDist2 > sqr)
+					if(minRareDist <= 0 || minRareDist > sqr)
 					{
-						minDist2 = sqr;
-						charaTarget2 = Charas[i];
+						minRareDist = sqr;
+						rareCharaTarget = Charas[i];
 
 					}
 				}
 			}
 		}
 
-		return charaTarget2 != null ? charaTarget2 : charaTarget;
+		return rareCharaTarget != null ? rareCharaTarget : charaTarget;
 	}
 
 

@@ -318,11 +318,11 @@ public sealed class Feedbacker : MonoBehaviour
         if (this.feedbackerHandlers.Count > 0)
         {
             report += "【追加メッセージ】\n";
-            foreach (var i in feedbackerHandlers)
+            foreach (var handler in feedbackerHandlers)
             {
-                if (!string.IsNullOrEmpty(i?.GetAddFeedbackMessage()))
+                if (!string.IsNullOrEmpty(handler?.GetAddFeedbackMessage()))
                 {
-                    report += i?.GetAddFeedbackMessage() + "\n";
+                    report += handler?.GetAddFeedbackMessage() + "\n";
                 }
             }
         }

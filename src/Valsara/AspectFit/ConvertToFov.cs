@@ -47,11 +47,11 @@ namespace Valsara.AspectFit
             // Height of the baseline frustum at the far plane.
             double height = 2.0 * farClipPlane * Mathf.Tan(defaultFov * 0.5f * Mathf.Deg2Rad);
             // Field of view needed so that the same width still fits at the new aspect.
-            float n = (2.0f * Mathf.Atan((float)height * aspectRate / aspect * 0.5f / farClipPlane)) * Mathf.Rad2Deg;
+            float fov = (2.0f * Mathf.Atan((float)height * aspectRate / aspect * 0.5f / farClipPlane)) * Mathf.Rad2Deg;
 
             // Never narrower than the baseline; e.g. a design aspect of 0.5625 on a wider screen
             // keeps the default.
-            return n > defaultFov ? n : defaultFov;
+            return fov > defaultFov ? fov : defaultFov;
         }
     }
 }

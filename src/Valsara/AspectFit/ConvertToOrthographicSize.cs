@@ -29,9 +29,9 @@ namespace Valsara.AspectFit
             {
                 // Ratio above 1 means the screen is narrower than the design, e.g. 0.5625 / 0.45 =
                 // 1.25 makes size 5 become 6.25.
-                float z = defaultAspect / targetAspect;
+                float ratio = defaultAspect / targetAspect;
                 // Wider screens keep the starting size so the design height stays visible.
-                Value = z > 1f ? startingCameraSize * z : startingCameraSize;
+                Value = ratio > 1f ? startingCameraSize * ratio : startingCameraSize;
             }
 
             currentAspect = targetAspect;
