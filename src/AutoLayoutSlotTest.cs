@@ -13,11 +13,10 @@ public class AutoLayoutSlotTest : GridSlotsLayout
         LayoutObjects = new SlotLayOutElement[slots.Length];
         for (var index = 0; index < slots.Length; index++)
         {
-            var item = slots[index];
             LayoutObjects[index] = new SlotLayOutElement
             {
                 ID = index + 1,
-                slot = item,
+                slot = slots[index],
             };
         }
 

@@ -70,7 +70,7 @@ public class CharaFlipAnime : MonoBehaviour
 
 		for (int i = 0; i < CharaData.PlayInfos.Length; i++)
 		{
-			c.CanISetItems.Add((int)CharaData.PlayInfos[i].ItemID);
+			c.CanISetItems.Add(CharaData.PlayInfos[i].ItemID);
 		}
 
 		return c.Controller;
@@ -87,7 +87,7 @@ public class CharaFlipAnime : MonoBehaviour
 
 		for (int i = 0; i < CharaData.PlayInfos.Length; i++)
 		{
-			if ((int)CharaData.PlayInfos[i].ItemID == item.GetData().Id)
+			if (CharaData.PlayInfos[i].ItemID == item.GetData().Id)
 			{
 				PlayInfo = CharaData.PlayInfos[i];
 				break;
@@ -149,7 +149,7 @@ public class CharaFlipAnime : MonoBehaviour
 
 		for (int i = 0; i < CharaData.PlayInfos.Length; i++)
 		{
-			c.CanISetItems.Add((int)CharaData.PlayInfos[i].ItemID);
+			c.CanISetItems.Add(CharaData.PlayInfos[i].ItemID);
 		}
 	}
 

@@ -11,9 +11,8 @@ public class CharaFlipAnimeExecuter : MonoBehaviour
 
     public void Add(ICharaFlipAnime data)
     {
-        var t = data;
         // Uses reference equality, so registering the same instance again does nothing.
-        var findAnget = FlipAnimes.Find(_obj => _obj == t);
+        var findAnget = FlipAnimes.Find(_obj => _obj == data);
         if(findAnget != null)
         {
             return;
@@ -24,12 +23,8 @@ public class CharaFlipAnimeExecuter : MonoBehaviour
             // Fills the first emptied slot before growing the list.
             if (FlipAnimes[i].IsNullOrDestroyed())
             {
-                FlipAnimes[i] = t;
+                FlipAnimes[i] = data;
                 return;
-            }
-            else
-            {
-                continue;
             }
         }
 
@@ -69,10 +64,6 @@ public class CharaFlipAnimeExecuter : MonoBehaviour
                 {
                     FlipAnimes[i].Update();
                 }
-            }
-            else
-            {
-                continue;
             }
         }
     }

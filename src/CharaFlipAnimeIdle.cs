@@ -12,7 +12,6 @@ public class CharaFlipAnimeIdle : ICharaFlipAnimeIdle
     {
         Renderer = renderer;
         IdleSprites = idleSprites;
-        return;
     }
 
     public void UpdateSprite(Sprite[] idleSprites)
@@ -31,6 +30,5 @@ public class CharaFlipAnimeIdle : ICharaFlipAnimeIdle
     public void SetSprite()
     {
         Renderer.sprite = GetSprite();
-        return;
     }
 }

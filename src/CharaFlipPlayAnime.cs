@@ -49,14 +49,11 @@ public class CharaFlipPlayAnime : ICharaFlipAnime
                 CurrentAnimeDuration = Data.AnimeTime;
             }
         }
-
-        return;
     }
 
     public void ChangeSpeed(float speed)
     {
         Speed = speed;
-        return;
     }
 
     public void Update()
@@ -74,14 +71,11 @@ public class CharaFlipPlayAnime : ICharaFlipAnime
                 UpdateSprite();
             }
         }
-
-        return;
     }
 
     public void Pause()
     {
         CurrentState = CharaFlipAnimeState.Pause;
-        return;
     }
 
     public void Stop()
@@ -98,7 +92,6 @@ public class CharaFlipPlayAnime : ICharaFlipAnime
         CurrentAnimeDuration = 0.0f;
 
         Data.Sprites = null;
-        return;
     }
 
     private void UpdateSprite()
@@ -161,8 +154,7 @@ public class CharaFlipPlayAnime : ICharaFlipAnime
         // Wraps after the last index, for example with 4 sprites: 0, 1, 2, 3, 0. It returns true
         // on the wrap.
         CurrentIdx = Data.Sprites.Length - 1 <= CurrentIdx ? CurrentIdx = 0 : CurrentIdx += 1;
-        var isEndLoop = CurrentIdx == 0;
-        return isEndLoop;
+        return CurrentIdx == 0;
     }
 
     private void Completed()

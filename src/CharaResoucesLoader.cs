@@ -10,18 +10,14 @@ public class CharaResoucesLoader
 
 	public static CharaAnimeData GetData (int CharaID) {
 
-		var data = Resources.Load<CharaAnimeData>(string.Format("{0}/CharaID{1}" , RESOUCES_ROOT , CharaID));
-
-		return data;
+		return Resources.Load<CharaAnimeData>(string.Format("{0}/CharaID{1}" , RESOUCES_ROOT , CharaID));
 	}
 
 	public static CharaSpriteData GetSpriteData (CharaAnimeData data) {
-		var spriteData = Resources.Load<CharaSpriteData>(data.SpriteResourcesPath);
-		return spriteData;
+		return Resources.Load<CharaSpriteData>(data.SpriteResourcesPath);
 	}
 
 	public static CharaPlayAnimeData GetPlayAnimeData (CharaAnimeDataPlayInfo info) {
-		var AnimeData = Resources.Load<CharaPlayAnimeData>(info.ResourcesPath);
-		return AnimeData;
+		return Resources.Load<CharaPlayAnimeData>(info.ResourcesPath);
 	}
 }

@@ -288,7 +288,7 @@ public class ProgressDataManager
                 if (itemData == null)
                     continue;
                 var itemDetail = GetItemDetailById(itemData.Id);
-                result += Mathf.FloorToInt((float)limitSeconds / (itemDetail.play_get_coin_interval * 5)) * itemDetail.play_get_coin;
+                result += Mathf.FloorToInt(limitSeconds / (itemDetail.play_get_coin_interval * 5)) * itemDetail.play_get_coin;
             }
         }
         return result;

@@ -248,8 +248,6 @@ public class SoundManager : MonoBehaviour
         this.BgmSource.loop = isLoop;
         this.BgmSource.Play();
         this.CurrentBgm = this.BgmSource.clip.name;
-
-        return;
     }
 
     /// <summary>
