@@ -11,7 +11,7 @@ namespace Valsara.Tests
 
         private static float HalfTan(float fov) => Mathf.Tan(fov * 0.5f * Mathf.Deg2Rad);
 
-        #region Jobs through the aspect scene
+        #region Through the aspect scene
 
         [Theory]
         [InlineData(1080, 1920, 5f)]

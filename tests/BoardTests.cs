@@ -71,7 +71,7 @@ namespace Valsara.Tests
             Assert.True((expected - actual).magnitude < 0.01f, $"expected {expected}, got {actual}");
         }
 
-        #region Jobs through the game scene
+        #region Through the game scene
 
         [Fact]
         public void RestoredBoardShowsTheSavedSlotsAndItems()

@@ -49,7 +49,7 @@ namespace Valsara.Tests
             public string GetAddFeedbackMessage() => "coins: 42";
         }
 
-        #region Jobs through the menu scene
+        #region Through the menu scene
 
         [Fact]
         public void ReportReachesSlackAndCloseReportsTheSend()

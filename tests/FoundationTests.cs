@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Valsara.Tests
 {
-    /// <summary>Issue 3: start, local save across a restart, and the game rules over a loaded save.</summary>
+    /// <summary>Start, local save across a restart, and the game rules over a loaded save.</summary>
     public class FoundationTests : SceneTest
     {
         private readonly List<string> logs = new List<string>();
@@ -40,7 +40,7 @@ namespace Valsara.Tests
 
         private static UserDataModel User => SaveManager.GameData.UserData;
 
-        #region Jobs
+        #region Through the scenes
 
         [Fact]
         public void StartLoadsSettingsAndSavesAndHandsTheUserIdOn()

@@ -26,7 +26,7 @@ namespace Valsara.Tests
         }
 
         private static GameObject Slot(int n) => StandInLoop.Find("Slots/Slot" + n);
-        private static int[] ActiveSlots => Enumerable.Range(1, 16).Where(n => Slot(n).activeSelf).ToArray();
+        private static int[] ActiveSlots => Enumerable.Range(1, LayoutScene.SLOTS).Where(n => Slot(n).activeSelf).ToArray();
         private static Color FieldColor(string path) => StandInLoop.Find(path).GetComponent<Image>().color;
 
         [Fact]

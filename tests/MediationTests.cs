@@ -27,7 +27,7 @@ namespace Valsara.Tests
 
         private static bool Interactable(string button) => StandInLoop.Find(Screen + button).GetComponent<Button>().interactable;
 
-        #region Jobs through the mediation scene
+        #region Through the mediation scene
 
         [Fact]
         public void BannerLoadsThenClicksShowAndHideIt()

@@ -74,7 +74,7 @@ namespace Valsara.Tests
             Assert.Equal(expected.y, actual.y, 2);
         }
 
-        #region Jobs through the scenes
+        #region Through the scenes
 
         [Fact]
         public void DroppingAMergeItemOnAPlaySlotPlacesItInTheRoom()

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Valsara.Tests
 {
-    /// <summary>Issue 9: the `save` scene's screens against the save-cloud stand-in, and SaveManager.DeleteAll.</summary>
+    /// <summary>The `save` scene's screens against the save-cloud stand-in, and SaveManager.DeleteAll.</summary>
     public class SaveTests : SceneTest
     {
         // Two devices: app data directories side by side, so both reach the same save-cloud folder (beside them).
@@ -39,7 +39,7 @@ namespace Valsara.Tests
             Commands.Tick(0.5f);
         }
 
-        #region Jobs
+        #region Through the save scene
 
         [Fact]
         public void UploadShowsProgressAndTheCodeAndASecondClickStartsNothing()
