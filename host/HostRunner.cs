@@ -34,7 +34,7 @@ namespace Valsara.Host
             StandInLoop.SetApplication(CompanyName, ProductName, Identifier, Version);
             StandInLoop.SetDataPath(dataDir);
             StartServers(dataDir);
-            StandInLoop.RunBeforeSceneLoad(typeof(Valsara.AspectFit.AspectFitCamera).Assembly);
+            StandInLoop.RunBeforeSceneLoad(typeof(AppManager).Assembly);
             UnityEngine.SceneManagement.SceneManager.StandInSetActiveScene(scene);
             builder.Build();
             StandInLoop.Frame();

@@ -28,7 +28,7 @@ namespace Valsara.Host
             Add<GameMasterData>(master,
                 ("TargetItemDetails", Load<ItemDetails>("Master/ItemDetails")),
                 ("TargetLevelRewards", Load<LevelRewards>("Master/LevelRewards")));
-            var start = Obj("GameSceneController");
+            var controllerObj = Obj("GameSceneController");
             Add<AspectFitCamera>(common.Camera, ("targetCamera", common.Camera.GetComponent<Camera>()));
 
             var touchObj = Obj("UserTouchController");
@@ -65,13 +65,13 @@ namespace Valsara.Host
                 ("ItemsProvider", items));
 
             var room = GameRoom.Build(common, touchObj, items, merge);
-            Add<GameSceneController>(start,
+            Add<GameSceneController>(controllerObj,
                 ("ItemsProvider", items),
                 ("MergeSlotsController", merge),
                 ("PlaySlotsController", room.PlaySlots),
                 ("CoinSpawner", room.Coins));
 
-            Activate(common.AppManager, master, start, common.Camera, common.Canvas, common.EventSystem,
+            Activate(common.AppManager, master, controllerObj, common.Camera, common.Canvas, common.EventSystem,
                 touchObj, itemsObj, board, trash);
             Activate(room.Roots);
             return room;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Texture and UnityEngine.Texture2D: sized pixel buffers (blank unless written).
-// ImageConversion.EncodeToPNG (periph) reads width, height and Pixels.
+// ImageConversion.EncodeToPNG (stubs/Misc) reads width, height and Pixels.
 using System;
 
 namespace UnityEngine
