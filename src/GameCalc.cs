@@ -168,9 +168,7 @@ public class GameCalc
 			return false;
 		}
 
-		var result = GetRandomIndex(PRESENT_OR_NORMAL_FOR_BOX_WEIGHTS);
-		
-		return result == 0;
+		return GetRandomIndex(PRESENT_OR_NORMAL_FOR_BOX_WEIGHTS) == 0;
 	}
 
     private static int GetRandomIndex(params int[] weightTable)
@@ -219,14 +217,12 @@ public class GameCalc
         // last merge_count and the result is rounded up.
         int merge_count = Mathf.CeilToInt(marge_magnification * maxMergeCount);
 
-        var ret = new LevelRewards.Reward
+        return new LevelRewards.Reward
         {
             level = nextLevel,
             merge_count = merge_count,
             reward_type = GameBalanceRewardType.Coin,
             reward_value = reward_value
         };
-
-        return ret;
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public sealed class GarriRixppsDialog : MonoBehaviour
 {
     [SerializeField]
-    private Button[] btns = default(Button[]);
+    private Button[] btns = default;
     private List<GarriRixppsDataContent> datas = null;
 
     private void Start()

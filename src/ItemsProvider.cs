@@ -138,12 +138,11 @@ public class ItemsProvider : MonoBehaviour
 
     private ItemDataModel CreateData(int itemID)
     {
-        ItemDataModel data = new ItemDataModel()
+        return new ItemDataModel()
         {
             Id = itemID,
             CurrentSprite = LoadItemSprite(itemID)
         };
-        return data;
     }
     private void OnUpGradeItemOnce(PresentMergeItem item, int nextItemID)
     {
