@@ -64,11 +64,11 @@ public class GridSlotsLayout
 			slot.slot.gameObject.SetActive(false);
 		}
 
-		int length0 = map.GetUpperBound(0);
-		int length1 = map.GetUpperBound(1);
-		for (int i = map.GetLowerBound(0); i <= length0; i++)
+		int upperBound0 = map.GetUpperBound(0);
+		int upperBound1 = map.GetUpperBound(1);
+		for (int i = map.GetLowerBound(0); i <= upperBound0; i++)
 		{
-			for (int j = map.GetLowerBound(1); j <= length1; j++)
+			for (int j = map.GetLowerBound(1); j <= upperBound1; j++)
 			{
 				int mapID = map[i, j];
 				if (mapID != 0)
@@ -97,12 +97,12 @@ public class GridSlotsLayout
 	private int CountWidthNum(int[,] map, int y)
 	{
 		int length = map.GetLength(1);
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < length; i++)
 		{
-			num += ((map[y, i] == 0) ? 0 : 1);
+			count += ((map[y, i] == 0) ? 0 : 1);
 		}
-		return num;
+		return count;
 	}
 	private void LayoutObj(int[,] map)
 	{

@@ -19,13 +19,12 @@ public class MergeSlotLayoutTestContntroller : MonoBehaviour
     {
         slotLayout = new MergeSlotLayout();
         // Slot IDs follow the order FindObjectsOfType returns, starting at 0.
-        var s = Object.FindObjectsOfType<ItemSlot>();
-        for(var i = 0 ; i < s.Length ; i++)
+        var slots = Object.FindObjectsOfType<ItemSlot>();
+        for(var i = 0 ; i < slots.Length ; i++)
         {
-            var e = s[i];
-            e.SetSlotID(i);
+            slots[i].SetSlotID(i);
         }
-        slotLayout.SetSlots(s, CenterPos.position, 0.1f, 0.1f);
+        slotLayout.SetSlots(slots, CenterPos.position, 0.1f, 0.1f);
         slotLayout.UpdateSlots(1);
 
         slotCountInput.onValueChanged.AddListener(_ =>
